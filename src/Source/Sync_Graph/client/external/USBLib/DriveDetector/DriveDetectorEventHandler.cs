@@ -1,0 +1,4 @@
+namespace Dolinay
+{
+    public delegate void DriveDetectorEventHandler( object sender, DriveDetectorEventArgs e );
+}

@@ -1,0 +1,27 @@
+namespace NordaLia
+{
+    enum CFG_PKT_BYTES
+    {
+        CFG_SYNC_SPEED_MSB,
+        CFG_SYNC_SPEED_LSB,
+        CFG_START_FIRST_PAGE_MSB,
+        CFG_START_FIRST_PAGE_LSB,
+        CFG_START_LAST_PAGE_MSB,
+        CFG_START_LAST_PAGE_LSB,
+        CFG_LONG_FIRST_PAGE_MSB,
+        CFG_LONG_FIRST_PAGE_LSB,
+        CFG_LONG_LAST_PAGE_MSB,
+        CFG_LONG_LAST_PAGE_LSB,
+        CFG_NUM_STARTS_MSB,
+        CFG_NUM_STARTS_LSB,
+        CFG_NUM_LONG_MSB,
+        CFG_NUM_LONG_LSB,
+        CFG_SAMP_RATE_MSB,
+        CFG_SAMP_RATE_LSB,
+        CFG_SEC_PER_LONG_MSB,
+        CFG_SEC_PER_LONG_LSB,
+        CFG_SYNC_TYPE_MSB,
+        CFG_SYNC_TYPE_LSB,
+        CFG_PKT_BYTES_LAST
+    }
+}

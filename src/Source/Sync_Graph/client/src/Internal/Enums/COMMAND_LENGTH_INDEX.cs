@@ -1,0 +1,36 @@
+namespace NordaLia
+{
+    public enum COMMAND_LENGTH_INDEX
+    {
+        SYNC_SEND_PAGE,
+        SYNC_SEND_CONFIG,
+        SYNC_SEND_COUNTERS,
+        SYNC_ACK_ERASE_FLASH,
+        SYNC_SEND_DEV_STATUS,
+        SYNC_SEND_FW_VER,
+        SYNC_CHKSUM_BAD,
+        SYNC_SEND_TIME,
+        SYNC_SEND_CONT_DATA,
+        SYNC_SEND_CONN_STATUS,
+        SYNC_SEND_MAX_WL_RATE,
+        SYNC_SEND_WL_DATA,
+        SYNC_LOCKED_STATUS,
+        WL_SEND_MY_ADDRESS,
+        WL_SEND_REM_ADDRESS,
+        WL_SEND_MAX_WL_RATE,
+        WL_SEND_RATE_CONST,
+        WL_GET_CONN_STATUS,
+        WL_GET_MAX_WL_RATE,
+        WL_SEND_MOD_FW_VER,
+        WL_GET_WL_DATA,
+        WL_SET_WL_DATA,
+        WL_SEND_FW_VER,
+        WL_SEND_WL_CONN_STATE,
+        WL_SYNC,
+        PANEL_GOOD_PACKET,
+        PANEL_BAD_PACKET,
+        PANEL_SEND_STATUS,
+        PANEL_SEND_CONNECTION,
+        DEFAULT
+    }
+}

@@ -1,0 +1,9 @@
+namespace NordaLia
+{
+    public enum CONNECTED_STATE
+    {
+        TRYING,
+        CONNECTED,
+        DISCONNECTED
+    }
+}

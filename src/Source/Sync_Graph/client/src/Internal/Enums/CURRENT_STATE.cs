@@ -1,0 +1,9 @@
+namespace NordaLia
+{
+    public enum CURRENT_STATE
+    {
+        STOPPING,
+        DATA,
+        RESTARTING
+    };
+}

@@ -1,0 +1,10 @@
+namespace NordaLia
+{
+    public enum DATASET_TYPE
+    {
+        NONE,
+        START,
+        AVERAGE,
+        STREAM
+    };
+}

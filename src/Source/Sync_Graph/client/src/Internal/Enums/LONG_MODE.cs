@@ -1,0 +1,9 @@
+namespace NordaLia
+{
+    public enum LONG_MODE
+    {
+        VI,
+        VI_T,
+        T
+    }
+}

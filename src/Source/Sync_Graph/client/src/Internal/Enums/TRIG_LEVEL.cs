@@ -1,0 +1,8 @@
+namespace NordaLia
+{
+    public enum TRIG_LEVEL
+    {
+        ABOVE,
+        BELOW
+    };
+}

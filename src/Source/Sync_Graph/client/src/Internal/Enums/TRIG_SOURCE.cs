@@ -1,0 +1,10 @@
+namespace NordaLia
+{
+    public enum TRIG_SOURCE
+    {
+        VOLTAGE,
+        CURRENT,
+        GATE,
+        FDR
+    };
+}
