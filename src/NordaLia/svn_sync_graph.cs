@@ -131,7 +131,7 @@ namespace NordaLia
 
         public void PlotReset_Stream()
         {
-            if (trig.GetTrigState() != TRIGGER_STATE.MEMFULL)
+            if (trig.GetTrigState() != TRIG_STATE.MEMFULL)
                 PlotReset(chartStream2);
             setChartStreamDivisions();
         }

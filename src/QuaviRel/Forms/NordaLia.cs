@@ -463,6 +463,7 @@ namespace NordaLia
             Populate_Trigger_Sources();
             Populate_Start_Options();
             Populate_Long_Options();
+            Populate_Sampling_Rate();
 
             unlock_form = new frmUnlock();
             unlock_form.Hide();

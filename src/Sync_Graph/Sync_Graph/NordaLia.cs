@@ -221,11 +221,11 @@ namespace NordaLia
         //////////SECTION: Functions that calculate "real" data////////////
         private double IndexToLongSecs(int index)
         {
-            return Math.Round(index * Common.syncrite.config.ReturnSecsPerLong(), 3);
+            return Math.Round((double)index * Common.syncrite.config.ReturnSecsPerLong(), 3);
         }
         private double IndexToStartsSeconds(int index)
         {
-            return Math.Round(index * Common.syncrite.config.ReturnSecsPerStartSamp(), 6);
+            return Math.Round((double)index * Common.syncrite.config.ReturnSecsPerStartSamp(), 6);
         }
 
         /// <summary>

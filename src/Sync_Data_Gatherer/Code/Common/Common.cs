@@ -12,6 +12,8 @@ using System.Threading;
 
 namespace NordaLia
 {
+    public enum SR_AVAIL { SR_NOT_AVAIL = 0, SR_AVAIL = 1 };
+
     public static class Common
     {
         public static readonly int USB_BAUDRATE = 115200 * 4;

@@ -6,6 +6,7 @@ namespace NordaLia
         PRE_TRIG,
         WAITING,
         TRIGGERED,
-        FREE_RUN
+        FREE_RUN,
+        MEMFULL
     };
 }
