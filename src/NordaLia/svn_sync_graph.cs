@@ -10,7 +10,7 @@ namespace NordaLia
         {
             double secs_per_sample = Common.syncrite.config.ReturnSecsPerStartSamp();
             int sample_num = 0;
-            for (int page_num = first; page_num < last; page_num++)
+            for (int page_num = first; page_num <= last; page_num++)
             {   
                 for (int i = 0; i < pages[page_num].num_samples; i++)
                 {
@@ -34,7 +34,7 @@ namespace NordaLia
         public void CreateStartGraph(Chart chart, clsFlashPage[] pages, DATASET_TYPE type, int first, int last, double rate)
         {
             int sample_num = 0;
-            for (int page_num = first; page_num < last; page_num++)
+            for (int page_num = first; page_num <= last; page_num++)
             {
                 for (int i = 0; i < pages[page_num].num_samples; i++)
                 {
