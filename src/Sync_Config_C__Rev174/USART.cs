@@ -100,6 +100,7 @@ namespace NordaLia
                 port.WriteTimeout = 100;
                 port.ReadTimeout = 100;
                 port.Open();
+                StartMonoReader();
             }
             catch (Exception)
             {
@@ -122,6 +123,7 @@ namespace NordaLia
                 port.WriteTimeout = 10000;
                 port.ReadTimeout = 10000;
                 port.Open();
+                StartMonoReader();
             }
             catch (Exception)
             {
@@ -182,6 +184,23 @@ namespace NordaLia
                 Program.this_form.LogError(e);
                 return false;
             }
+        }
+
+        // Mono's SerialPort never raises DataReceived: there, read in the background while the port is open
+        private void StartMonoReader()
+        {
+            if (Type.GetType("Mono.Runtime") == null)
+                return;
+            new System.Threading.Thread(() =>
+            {
+                while (port.IsOpen)
+                {
+                    if (DataReceivedCheck())
+                        port_DataReceived(port, null);
+                    else
+                        System.Threading.Thread.Sleep(5);
+                }
+            }) { IsBackground = true }.Start();
         }
 
         private void port_DataReceived(Object sender, SerialDataReceivedEventArgs e)
