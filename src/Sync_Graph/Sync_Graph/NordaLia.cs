@@ -805,6 +805,7 @@ namespace NordaLia
                                 Common.setMode(PROGRAM_STATE.STARTING_UP);
                                 Common.counter = 0;
                                 PanelStopData();
+                                break;
                             }
                             else
                             {
