@@ -1566,9 +1566,11 @@ namespace NordaLia
                 }
                 int[] temp = new int[Program.this_form.lstboxLongs.SelectedIndices.Count]; 
                 Program.this_form.lstboxLongs.SelectedIndices.CopyTo(temp, 0);
+                Program.this_form.lstboxLongs.BeginUpdate();
                 Program.this_form.lstboxLongs.Items.Clear();
                 for (int i = 0; i < syncrite.flash.TotalLongPages(); i++)
-                    Program.this_form.lstboxLongs.Items.Add((syncrite.flash.longs_first_page + i).ToString());                
+                    Program.this_form.lstboxLongs.Items.Add((syncrite.flash.longs_first_page + i).ToString());
+                Program.this_form.lstboxLongs.EndUpdate();                
                 if (temp.Length != 0 && Program.this_form.lstboxLongs.Items.Count > temp[temp.Length - 1])
                 {
                     foreach (int a in temp)
@@ -1688,9 +1690,11 @@ namespace NordaLia
             }
             int[] temp = new int[Program.this_form.lstboxLongs.SelectedIndices.Count];
             Program.this_form.lstboxLongs.SelectedIndices.CopyTo(temp, 0);
+            Program.this_form.lstboxLongs.BeginUpdate();
             Program.this_form.lstboxLongs.Items.Clear();
             for (int i = 0; i < syncrite.flash.TotalLongPages(); i++)
                 Program.this_form.lstboxLongs.Items.Add((syncrite.flash.longs_first_page + i).ToString());
+            Program.this_form.lstboxLongs.EndUpdate();
             if (temp.Length != 0 && Program.this_form.lstboxLongs.Items.Count > temp[temp.Length - 1])
             {
                 foreach (int a in temp)
@@ -1770,6 +1774,7 @@ namespace NordaLia
         }
         public static void StarCurrentIndex(ListBox l, int index, int initial)
         {
+            l.BeginUpdate();
             for (int i = 0; i < l.Items.Count; i++)
             {
                 if (i == index)
@@ -1777,6 +1782,7 @@ namespace NordaLia
                 else
                     l.Items[i] = (initial + i);
             }
+            l.EndUpdate();
         }
         public static void displayDeviceStatus()
         { }
