@@ -72,7 +72,9 @@ namespace NordaLia.Tests
             DateTime end = DateTime.Now.AddMilliseconds(ms);
             while (!Ui(condition))
             {
-                Assert.True(DateTime.Now < end, "timed out waiting for " + what + "\r\nLog:\r\n" + Log());
+                if (DateTime.Now > end)
+                    Assert.True(false, "timed out waiting for " + what + "\r\nOpen: " + Ui(() => string.Join(" | ", Application.OpenForms.Cast<Form>().Select(x => x.Text + ": " + string.Join(" ", x.Controls.Cast<Control>().Select(c => c.Text)))))
+                        + " mode " + Common.mode + " counter " + Common.counter + "\r\nLog:\r\n" + Log());
                 Thread.Sleep(100);
             }
         }
@@ -119,6 +121,42 @@ namespace NordaLia.Tests
                 yield return child;
                 foreach (Control d in Descendants(child)) yield return d;
             }
+        }
+
+        /// <summary>The program's end of the link to the device stand-in (stubs/with-device.sh).</summary>
+        public static string DeviceLink { get { return Environment.GetEnvironmentVariable("DEVICE_LINK") ?? "/dev/ttyUSB0"; } }
+
+        /// <summary>Opens the port on the device stand-in from the main tab, as a user does, and waits for the startup exchange to end.</summary>
+        public void OpenPort(string link = null)
+        {
+            if (Ui(() => Common.GetUSB_USART().IsPortOpen())) return;
+            Ui(() =>
+            {
+                var ports = Get<ComboBox>("cmbbxComPorts");
+                ports.Items.Clear();
+                ports.Items.Add(link ?? DeviceLink);
+                ports.SelectedIndex = 0;
+            });
+            Click("btnOpenPort");
+            WaitIdle("the startup exchange");
+        }
+
+        /// <summary>Waits until an exchange has run to its end: the program stays IDLE with its controls enabled.</summary>
+        public void WaitIdle(string what, int ms = 60000)
+        {
+            Func<bool> idle = () => Common.mode == PROGRAM_STATE.IDLE && Get<Button>("btnGetDevInfo").Enabled;
+            do
+            {
+                WaitFor(idle, what, ms);
+                Thread.Sleep(1500);
+            } while (!Ui(idle));
+        }
+
+        public void ClosePort()
+        {
+            if (!Ui(() => Common.GetUSB_USART().IsPortOpen())) return;
+            Click("btnOpenPort");
+            WaitFor(() => !Common.GetUSB_USART().IsPortOpen(), "the port to close");
         }
 
         public void Dispose()
