@@ -21,7 +21,9 @@ namespace NordaLia.Tests
 
         public FormFixture()
         {
-            Directory.SetCurrentDirectory(Path.GetTempPath());
+            string dir = Path.Combine(Path.GetTempPath(), "nordalia-tests-" + System.Diagnostics.Process.GetCurrentProcess().Id);
+            Directory.CreateDirectory(dir);
+            Directory.SetCurrentDirectory(dir);
             Start();
         }
 
