@@ -372,6 +372,7 @@ namespace NordaLia
             this.btnPCGetFWVer = new System.Windows.Forms.Button();
             this.btnPCEraseFlash = new System.Windows.Forms.Button();
             this.btnPCGetPage = new System.Windows.Forms.Button();
+            this.txtbxPageToGet = new System.Windows.Forms.TextBox();
             this.bgwPackets = new System.ComponentModel.BackgroundWorker();
             this.bgwTriggering = new System.ComponentModel.BackgroundWorker();
             this.menuStrip1.SuspendLayout();
@@ -3139,6 +3140,7 @@ namespace NordaLia
             this.tabPageDebug.Controls.Add(this.btnPCGetFWVer);
             this.tabPageDebug.Controls.Add(this.btnPCEraseFlash);
             this.tabPageDebug.Controls.Add(this.btnPCGetPage);
+            this.tabPageDebug.Controls.Add(this.txtbxPageToGet);
             this.tabPageDebug.Location = new System.Drawing.Point(4, 22);
             this.tabPageDebug.Name = "tabPageDebug";
             this.tabPageDebug.Size = new System.Drawing.Size(992, 648);
@@ -3215,6 +3217,13 @@ namespace NordaLia
             this.btnPCGetPage.Size = new System.Drawing.Size(150, 23);
             this.btnPCGetPage.Text = "Get Page";
             this.btnPCGetPage.Click += new System.EventHandler(this.btnPCGetPage_Click);
+            //
+            // txtbxPageToGet
+            //
+            this.txtbxPageToGet.Location = new System.Drawing.Point(170, 128);
+            this.txtbxPageToGet.Name = "txtbxPageToGet";
+            this.txtbxPageToGet.Size = new System.Drawing.Size(80, 20);
+            this.txtbxPageToGet.Text = "0";
             //
             // bgwPackets
             //

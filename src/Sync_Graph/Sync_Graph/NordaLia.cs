@@ -571,12 +571,15 @@ namespace NordaLia
         //////////SECTION: Setup/Control Button Code///////////////////////
         private void btnPCClearCounters_Click(object sender, EventArgs e)
         {
+            Common.syncrite.ClearDevCounters();
         }
         private void btnPCGetConfig_Click(object sender, EventArgs e)
         {
+            Common.syncrite.GetDevConfig();
         }
         private void btnPCSetConfig_Click(object sender, EventArgs e)
         {
+            Common.syncrite.SetConfig();
         }
         private void btnPCEraseFlash_Click(object sender, EventArgs e)
         {
@@ -584,6 +587,7 @@ namespace NordaLia
         }
         private void btnPCGetPage_Click(object sender, EventArgs e)
         {
+            Common.syncrite.flash.GetFlashPage(int.Parse(txtbxPageToGet.Text));
         }
         private void btnPCGetFWVer_Click(object sender, EventArgs e)
         {
@@ -592,6 +596,7 @@ namespace NordaLia
         }
         private void btnPCGetDevStatus_Click(object sender, EventArgs e)
         {
+            Common.syncrite.GetDevStatus();
         }
         private void btnCalcEstTime_Click(object sender, EventArgs e)
         {
@@ -669,6 +674,7 @@ namespace NordaLia
         {
             if (Common.syncrite.lock_status == enumLockStatus.SECURITY_UNLOCKED)
             {
+                Common.syncrite.EraseFlash();
             }
             else
             {
@@ -678,7 +684,7 @@ namespace NordaLia
         }
         public void Erase_Flash()
         {
-
+            Common.syncrite.EraseFlash();
         }
         private void btnExportLongToFile_Click(object sender, EventArgs e)
         {
