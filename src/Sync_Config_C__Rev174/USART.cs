@@ -148,6 +148,8 @@ namespace NordaLia
 
                 if (pkt.GetCmd() == CMD.PC_ERASE_FLASH)
                 {
+                    // the recorder acknowledges once it has erased: wait for that first, then time its reply
+                    Program.this_form.timer.Stop();
                     Program.this_form.toolStripStatus.Text = "Erasing Flash - Please Wait...";
 
                     Program.this_form.toolStripProgressBar1.Minimum = 0;
@@ -160,6 +162,7 @@ namespace NordaLia
                         Program.this_form.toolStripProgressBar1.Value++;
                         Program.this_form.Update();
                     }
+                    Program.this_form.timer.Start();
                 }
             }
             else
