@@ -654,8 +654,8 @@ namespace NordaLia
         {
             cmd = 0xFF; len = (ushort)bytes;
 
-            data = new byte[bytes];
-            for (int i = 0; i < data.Length; i++) data[i] = packetData[i];
+            if (data.Length < bytes) data = new byte[bytes];   // keep room for the packets that follow the text
+            for (int i = 0; i < bytes; i++) data[i] = packetData[i];
 
             Common.SetRxPacketCallback processPacketDelegate = new Common.SetRxPacketCallback(Common.ProcessPacket);
             try { Program.this_form.Invoke(processPacketDelegate, new object[] { this }); }
