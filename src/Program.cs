@@ -603,8 +603,10 @@ namespace NordaLia
             }
             else
             {
+                EnableAllControls();
                 leaveSRMode();
                 Common.pending_cmd = CMD.PC_SET_MAX_WL_RATE;
+                Common.syncrite.requestMaxRate();   // its answer sets the rate from before the reboots back
             }
         }
 

@@ -673,6 +673,7 @@ namespace NordaLia
             if (result.Contains("Inquiry Done") || result.Contains("No Devices Found"))
             {
 
+                Program.this_form.EnableAllControls();
                 Program.this_form.leaveSRMode();
                 clsPacket tempPkt = new clsPacket(CMD.PANEL_SET_STREAMING);
                 tempPkt.data[0] = (int)PANEL_CONN.CMD_MODE;
