@@ -396,7 +396,8 @@ namespace NordaLia
                         else
                         {
                             MessageBox.Show("Please establish communication with a Sync-Rite Plus Display Panel prior to communicating with a Sync-Rite via USB");
-                            leaveSRMode();
+                            Invoke(new MethodInvoker(closePort));   // nothing to talk to on this port: let it go (closePort leaves SR mode too)
+                            Common.setMode(PROGRAM_STATE.IDLE);
                         }
                     }
                     else
@@ -891,6 +892,8 @@ namespace NordaLia
         public void closePort()
         {
             clsUSART usart = Common.GetUSB_USART();
+            if (Common.mode == PROGRAM_STATE.SR_DIRECT)
+                Common.mode = PROGRAM_STATE.IDLE;   // the direct connection ends here: setMode would keep it until the port has closed in the background
             btnOpenPort.Text = "Open Port";
             usart.ClosePort();
             closingPort = false;
