@@ -184,7 +184,7 @@ namespace NordaLia
             }
             catch (Exception e)
             {
-                Program.this_form.LogError(e);
+                if (port.IsOpen) Program.this_form.LogError(e);   // else the port was closed under the read
                 return false;
             }
         }
@@ -218,7 +218,7 @@ namespace NordaLia
             }
             catch (Exception exc)
             {
-                Program.this_form.LogError(exc);
+                if (port.IsOpen) Program.this_form.LogError(exc);   // else the port was closed under the read
             }
         }
 
