@@ -227,7 +227,7 @@ namespace NordaLia
                         DisplayDataSet(chartLong, pages, DATASET_TYPE.AVERAGE, 0, pages.Length - 1);
                         break;
                     case DATASET_TYPE.STREAM:
-                        pts_in_parse = log.Count - 5 - 3;
+                        pts_in_parse = log.Count - 3;
                         stream_points = new clsDataPoint[pts_in_parse];
                         for (int i = 0; i < pts_in_parse; i++) stream_points[i] = new clsDataPoint();
                         foreach (enumSamplingRate elem in Enum.GetValues(typeof(enumSamplingRate)))
@@ -241,7 +241,7 @@ namespace NordaLia
                         if (cmbbxStreamingOptions.SelectedIndex < 0) cmbbxStreamingOptions.SelectedIndex = 3;
                         ClearChartSeries(chartStream2);
                         range = 3;
-                        for (int ind_pt = 0; ind_pt < stream_points.Length - 3; ind_pt++)
+                        for (int ind_pt = 0; ind_pt < stream_points.Length; ind_pt++)
                         {
                             try
                             {

@@ -224,8 +224,12 @@ namespace NordaLia
 
         private void handleReceivedBytes()
         {
-            if (((temp[0] == 0x12) && (temp[1] == 0x28)))
-                rx_pkt.ProcessStreamingData(temp);
+            if (((temp[0] == 0x12) && (temp[1] == 0x7D)))
+            {
+                rx_pkt.ProcessStreamingData((byte[])temp.Clone());   // a copy: the packet keeps it as its data, the next read would overwrite it
+                for (int cnt = 4 + clsPacket.STR_SAMPLES * Common.BYTES_PER_STREAMING_SAMPLE; cnt < bytes_read; cnt++)
+                    rx_pkt.RunPktRxStateMachine(temp[cnt]);   // a reply read along with the stream packet
+            }
             else if(Common.mode == PROGRAM_STATE.PASSING)
                 rx_pkt.PassPacket(temp, bytes_read);
             else

@@ -85,6 +85,7 @@ namespace NordaLia
             case TRIG_STATE.WAITING:
                 rate = pkt.GetRate();
                 diff_time = pkt.GetPtPeriod();
+                RingbufAddPt(pkt.GetDataPtPanel(0));   // the loop compares each point with the one before: it starts at 1
 
                 for (int i = 1; i < pkt.GetNumStreamingDataPts(); i++)
                 {
