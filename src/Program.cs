@@ -348,8 +348,8 @@ namespace NordaLia
             int num_starts = Common.syncrite.flash.num_starts;
             int secs_per_long = Common.syncrite.config.ReturnSecsPerLong();
             int syncType = (int)Common.syncrite.config.ReturnSyncType();
-            int main_fw = (int)(100*Common.syncrite.getMainFWVersion());
-            int wl_fw = (int)(100 * Common.syncrite.getWLFWVersion());
+            int main_fw = (int)Math.Round(100*Common.syncrite.getMainFWVersion());
+            int wl_fw = (int)Math.Round(100 * Common.syncrite.getWLFWVersion());
             ushort repeaters = Common.panel.GetNumRepeaters();
             pkt.data[0] = (byte)((samplingRate >> 8) & 0xFF);
             pkt.data[1] = (byte)(samplingRate & 0xFF);
@@ -393,8 +393,8 @@ namespace NordaLia
             int num_starts = Common.syncrite.flash.num_starts;
             int secs_per_long = Common.syncrite.config.ReturnSecsPerLong();
             int syncType = (int)Common.syncrite.config.ReturnSyncType();
-            int main_fw = (int)(100 * Common.syncrite.getMainFWVersion());
-            int wl_fw = (int)(100 * Common.syncrite.getWLFWVersion());
+            int main_fw = (int)Math.Round(100 * Common.syncrite.getMainFWVersion());
+            int wl_fw = (int)Math.Round(100 * Common.syncrite.getWLFWVersion());
             ushort repeaters = getRepeaters();
             pkt.data[0] = (byte)((samplingRate >> 8) & 0xFF);
             pkt.data[1] = (byte)(samplingRate & 0xFF);

@@ -134,6 +134,8 @@ namespace NordaLia
 
         public static void ProcessPacket(clsPacket pak)
         {
+            if (pak.GetCmd() == CMD.PANEL_GET_SR_DATA && mode != PROGRAM_STATE.IDLE && mode != PROGRAM_STATE.SR_DIRECT)
+                return;   // a panel stream packet: the other modes' handlers would fail it on its checksum and retry
             switch (mode)
             {
                 case PROGRAM_STATE.GETTING_INFO:
@@ -239,7 +241,10 @@ namespace NordaLia
                             syncrite.GetSyncriteInfo();
                         }
                         else
+                        {
+                            Program.this_form.startUpEnable();   // also ends the start-up when the panel had no recorder data yet
                             setMode(PROGRAM_STATE.IDLE);
+                        }
                     }
                     else
                     {
@@ -754,7 +759,7 @@ namespace NordaLia
 
         public static void ProcessRxPacket_Idle(clsPacket pak)
         {
-            if ((pak.GetCmd() != CMD.STREAMING_DATA) && (pak.GetChkSum() != pak.GetCalcChksum()))
+            if ((pak.GetCmd() != CMD.STREAMING_DATA) && (pak.GetCmd() != CMD.PANEL_GET_SR_DATA) && (pak.GetChkSum() != pak.GetCalcChksum()))
             {
                 Program.this_form.timer.Stop();
 
@@ -807,6 +812,7 @@ namespace NordaLia
                     Program.this_form.TimeOffset = comp - newTime;
                     Program.this_form.labelRealTime.Text = comp.ToString();
                     break;
+                case CMD.PANEL_GET_SR_DATA:
                 case CMD.STREAMING_DATA:
                     if (pak.GetMicro() == DEST_BIT.DEST_FAST_PC)
                     {
@@ -834,9 +840,9 @@ namespace NordaLia
                                MAKE_U16(pak.data[16], pak.data[17]),
                                (ENUM_SYNC_TYPE)MAKE_U16(pak.data[18], pak.data[19]));
 
-                        double mainFWVer = Convert.ToDouble(pak.data[20] + ((Convert.ToDouble(pak.data[21]))) / 100);
+                        double mainFWVer = MAKE_U16(pak.data[20], pak.data[21]) / 100.0;   // stored by SaveSRDataToPanel as 100 x version
                         syncrite.setMainFWVersion(mainFWVer);
-                        double wlFWVer = Convert.ToDouble(pak.data[22] + ((Convert.ToDouble(pak.data[23]))) / 100);
+                        double wlFWVer = MAKE_U16(pak.data[22], pak.data[23]) / 100.0;
                         syncrite.setWLFWVersion(wlFWVer);
                         panel.SetNumRepeaters(MAKE_U16(pak.data[24], pak.data[25]));
                         displayPanelDeviceInfo();
@@ -1089,7 +1095,7 @@ namespace NordaLia
         }
         public static void ProcessRxPacket_SR_Direct(clsPacket pak)
         {            
-            if (pak.GetCmd() != CMD.STREAMING_DATA && pak.GetChkSum() != pak.GetCalcChksum())
+            if (pak.GetCmd() != CMD.STREAMING_DATA && pak.GetCmd() != CMD.PANEL_GET_SR_DATA && pak.GetChkSum() != pak.GetCalcChksum())
             {
                 Program.this_form.timer.Stop();
 
@@ -1228,6 +1234,7 @@ namespace NordaLia
                     }
                         
                     break;
+                case CMD.PANEL_GET_SR_DATA:
                 case CMD.STREAMING_DATA:                    
                     DoWorkEventArgs arg = new DoWorkEventArgs(pak);
                     Program.this_form.bgwTriggering_DoWork_Panel(0, arg);
@@ -1393,9 +1400,9 @@ namespace NordaLia
                                    MAKE_U16(pak.data[16], pak.data[17]),
                                    (ENUM_SYNC_TYPE)MAKE_U16(pak.data[18], pak.data[19]));
 
-                            double mainFWVer = Convert.ToDouble(pak.data[20] + ((Convert.ToDouble(pak.data[21]))) / 100);
+                            double mainFWVer = MAKE_U16(pak.data[20], pak.data[21]) / 100.0;   // stored by SaveSRDataToPanel as 100 x version
                             syncrite.setMainFWVersion(mainFWVer);
-                            double wlFWVer = Convert.ToDouble(pak.data[22] + ((Convert.ToDouble(pak.data[23]))) / 100);
+                            double wlFWVer = MAKE_U16(pak.data[22], pak.data[23]) / 100.0;
                             syncrite.setWLFWVersion(wlFWVer);
                             panel.SetNumRepeaters(MAKE_U16(pak.data[24], pak.data[25]));
                             displayPanelDeviceInfo();

@@ -369,6 +369,7 @@ namespace NordaLia
             if (userInput > 255.9999 || userInput <= 0)
             {
                 MessageBox.Show("Resistance must be a numerical value between 0.0001 and 255.9999", "Number formatting Error");
+                PanelSendData();   // streams again; the panel's answer ends SETTING_PANEL_RESISTANCE
             }
             else
             {
@@ -618,6 +619,8 @@ namespace NordaLia
             if (userIMax - i_min < 20)
             {
                 MessageBox.Show("Current Warning must be at least 20 greater than Minimum Current.");
+                Common.counter = 1;   // nothing to set: stream again and end SETTING_PANEL_RESISTANCE
+                PanelSendData();
             }
             else
             {
