@@ -75,7 +75,7 @@ namespace NordaLia.Tests
             while (!Ui(condition))
             {
                 if (DateTime.Now > end)
-                    Assert.True(false, "timed out waiting for " + what + "\r\nOpen: " + Ui(() => string.Join(" | ", Application.OpenForms.Cast<Form>().Select(x => x.Text + ": " + string.Join(" ", x.Controls.Cast<Control>().Select(c => c.Text)))))
+                    Assert.Fail("timed out waiting for " + what + "\r\nOpen: " + Ui(() => string.Join(" | ", Application.OpenForms.Cast<Form>().Select(x => x.Text + ": " + string.Join(" ", x.Controls.Cast<Control>().Select(c => c.Text)))))
                         + " mode " + Common.mode + " counter " + Common.counter + "\r\nLog:\r\n" + Log());
                 Thread.Sleep(100);
             }
@@ -97,7 +97,8 @@ namespace NordaLia.Tests
             Form box = Modal();
             return Ui(() =>
             {
-                string text = box.Text + ": " + string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text));
+                string text = box.Text + ": " + box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(box)  // Mono draws the message
+                    + " " + string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text));
                 box.DialogResult = DialogResult.OK;
                 box.Close();
                 return text;
@@ -163,8 +164,11 @@ namespace NordaLia.Tests
 
         public void Dispose()
         {
-            try { Form.BeginInvoke(new Action(() => Application.ExitThread())); } catch { }
+            try { Form.BeginInvoke(new Action(() => { LetGoOfThePort(); Application.ExitThread(); })); } catch { }
         }
+
+        /// <summary>As the program's process ends with its form: the port's reader must not hand the panel's stream to a closed form.</summary>
+        static void LetGoOfThePort() { Common.GetUSB_USART().getPort().Close(); }
     }
 
     [CollectionDefinition("form")]
