@@ -26,8 +26,9 @@ namespace NordaLia.Tests
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(dir, "stubs", "device.sh"))) dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-            var p = Process.Start(new ProcessStartInfo(Path.Combine(dir, "stubs", "device.sh"), args) { UseShellExecute = false });
-            Assert.True(p.WaitForExit(180000) && p.ExitCode == 0, "device.sh " + args);
+            var p = Process.Start(new ProcessStartInfo(Path.Combine(dir, "stubs", "device.sh"), args) { UseShellExecute = false, RedirectStandardError = true });
+            string errors = p.StandardError.ReadToEnd();
+            Assert.True(p.WaitForExit(180000) && p.ExitCode == 0, "device.sh " + args + ": " + errors);
         }
 
         /// <summary>Starts this test's own stand-in (stubs/device.sh options) and moves the port to it.</summary>
@@ -50,6 +51,9 @@ namespace NordaLia.Tests
             f.ClosePort();
             Device("stop --link " + own);
             f.OpenPort();
+            // others read the log from its start: the retries these jobs log by design (the fall back to a direct
+            // connection retries a silent panel) are not theirs
+            f.Ui(() => Get<TextBox>("txtbxLog").Clear());
         }
 
         T Get<T>(string name) { return f.Get<T>(name); }
@@ -144,7 +148,7 @@ namespace NordaLia.Tests
                 while (!erased.Wait(200)) progress = Math.Max(progress, f.Form.toolStripProgressBar1.Value);
             }).Start();
             ClickLocked("btnEraseFlash");
-            Assert.StartsWith("Done Erasing Flash", f.AnswerMessage());
+            Assert.StartsWith("Done Erasing Flash: Flash has finished erasing.", f.AnswerMessage());
             erased.Set();
             Assert.InRange(progress, 5, 20);
             Assert.Equal(0, f.Ui(() => f.Form.toolStripProgressBar1.Value));
@@ -182,7 +186,7 @@ namespace NordaLia.Tests
 
             // a page is read only while the recorder does not stream
             f.Click("btnPCGetPage");
-            Assert.StartsWith("Sampling rate not stopped", f.AnswerMessage());
+            Assert.StartsWith("Sampling rate not stopped: Could not get start.", f.AnswerMessage());
             f.Click("btnRateToggle");
             f.WaitIdle("stop streaming");
             f.Ui(() => Get<TextBox>("txtbxPageToGet").Text = "1");
@@ -252,14 +256,6 @@ namespace NordaLia.Tests
             do { f.WaitFor(quiet, what); System.Threading.Thread.Sleep(1000); } while (!f.Ui(quiet));
         }
 
-        /// <summary>Answers the next message box and returns its caption and text.</summary>
-        string Message()
-        {
-            Form box = f.Modal();
-            string text = f.Ui(() => (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.GetValue(box));
-            return f.AnswerMessage().Split(':')[0] + ": " + text;
-        }
-
         int Points(string chart, int series) { return f.Ui(() => Get<System.Windows.Forms.DataVisualization.Charting.Chart>(chart).Series[series].Points.Count); }
 
         [Fact]
@@ -283,7 +279,7 @@ namespace NordaLia.Tests
             {
                 f.Ui(() => Get<TextBox>("txtbxRemoteAddress_input").Text = wrong);
                 f.Click("btnSetRemoteAddress");
-                Assert.Equal(": Remote address must be 12 alphanumeric characters.", Message());
+                Assert.StartsWith(": Remote address must be 12 alphanumeric characters.", f.AnswerMessage());
             }
             f.Ui(() => Get<TextBox>("txtbxRemoteAddress_input").Text = "0006664F0A01");
             f.Click("btnSetRemoteAddress");
@@ -308,7 +304,7 @@ namespace NordaLia.Tests
             f.ClosePort();
             Common.gotResponseFromPanel = false;   // as it is on a fresh start
             OpenOwn();
-            Assert.Equal(": Please establish communication with a Sync-Rite Plus Display Panel prior to communicating with a Sync-Rite via USB", Message());
+            Assert.StartsWith(": Please establish communication with a Sync-Rite Plus Display Panel prior to communicating with a Sync-Rite via USB", f.AnswerMessage());
             f.WaitFor(() => !Common.GetUSB_USART().IsPortOpen() && f.Text("btnOpenPort") == "Open Port", "the port to close");
             Assert.Equal(PROGRAM_STATE.IDLE, Common.mode);
         }
