@@ -1577,8 +1577,8 @@ namespace NordaLia
                 Program.this_form.lstboxLongs.BeginUpdate();
                 Program.this_form.lstboxLongs.Items.Clear();
                 for (int i = 0; i < syncrite.flash.TotalLongPages(); i++)
-                    Program.this_form.lstboxLongs.Items.Add((syncrite.flash.longs_first_page + i).ToString());
-                Program.this_form.lstboxLongs.EndUpdate();                
+                    Program.this_form.lstboxLongs.Items.Add((syncrite.flash.longs_first_page + i).ToString());                
+                Program.this_form.lstboxLongs.EndUpdate();
                 if (temp.Length != 0 && Program.this_form.lstboxLongs.Items.Count > temp[temp.Length - 1])
                 {
                     foreach (int a in temp)
