@@ -67,6 +67,9 @@ namespace NordaLia.Tests
             f.WaitFor(() => f.Get<Chart>("chartStart").Series[0].Points.Count == Common.PTS_PER_PAGE - 2, "the start plot");
             Assert.Equal(1.0, f.Ui(() => f.Get<Chart>("chartStart").Series[2].Points[0].YValues[0]));  // GATE set
             Assert.Equal("PU12/1/2026 10:05:00 AM", f.Text("lblPUTime"));
+            for (int k = 0; k < 50; k++) start.Append(Line(DATASET_TYPE.START, 3000, 300, 0x88));   // a second page that ends early
+            Open(WriteFile("start.csv", start.ToString()));
+            f.WaitFor(() => f.Get<Chart>("chartStart").Series[0].Points.Count > Common.PTS_PER_PAGE - 2 + 50, "the two page start plot");
 
             byte[] time = { 0x6C, 0x4B, 0x2A, 0x00 }; // 2027-01-05 ...
             var avg = new StringBuilder("AVERAGE, ,VM,VO,IM,IO,IMax\r\nAvg. Data Time Period: 15,Rfield @ 25C: 1\r\nRaw Time,Raw,Voltage,Current,Temp Est,SYNC,MYST,ALT,GATE,D-C,A-C,FDR\r\n");

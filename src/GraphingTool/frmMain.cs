@@ -178,7 +178,7 @@ namespace NordaLia
                         for (int ind_page = 0; ind_page < pages.Length; ind_page++)
                         {
                             range = 5;
-                            for (int ind_pt = 0; ind_pt < Common.PTS_PER_PAGE; ind_pt++)
+                            for (int ind_pt = 0; ind_pt < Common.PTS_PER_PAGE && range < log.Count; ind_pt++)   // the last page may end early
                             {
                                 if (ind_page == 0 && ind_pt == 0) ind_pt = 2;
                                 try
