@@ -86,6 +86,27 @@ namespace NordaLia.Tests
         }
 
         [Fact]
+        public void StreamPacketsKeepTheReceiveBufferAndBlankOnesTheirSequenceNumber()
+        {
+            var blank = new clsPacket(CMD.STREAMING_DATA);
+            blank.MakeBlankStrPakPanel(enumSamplingRate.RATE_1000_sps, 0x1234);
+            Assert.Equal(0x1234, blank.GetSeqNumPanel());
+
+            var pak = new clsPacket();
+            byte[] stream = new byte[4 + clsPacket.STR_SAMPLES * Common.BYTES_PER_STREAMING_SAMPLE];
+            stream[0] = 0x12; stream[1] = (byte)CMD.PANEL_GET_SR_DATA; stream[2] = 0x12; stream[3] = 0x34;
+            pak.ProcessStreamingData(stream);
+            Assert.Equal(0x1234, pak.GetSeqNumPanel());
+            var page = new clsPacket(CMD.SYNC_SEND_PAGE);   // a reply longer than the stream packet, read into the same packet
+            page.SetMicro(DEST_BIT.DEST_INBOUND_PANEL);
+            page.SetLen(Common.PAGE_BYTES + 2);
+            page.data[Common.PAGE_BYTES + 1] = 0x5A;
+            foreach (byte b in page.GetU8Pak()) pak.RunPktRxStateMachine(b);
+            Assert.Equal(CMD.SYNC_SEND_PAGE, pak.GetCmd());
+            Assert.Equal(pak.GetChkSum(), pak.GetCalcChksum());
+        }
+
+        [Fact]
         public void FreeRunShowsTheLiveSignalScrolling()
         {
             Streaming();

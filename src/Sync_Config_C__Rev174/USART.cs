@@ -226,7 +226,7 @@ namespace NordaLia
         {
             if (((temp[0] == 0x12) && (temp[1] == 0x7D)))
             {
-                rx_pkt.ProcessStreamingData((byte[])temp.Clone());   // a copy: the packet keeps it as its data, the next read would overwrite it
+                rx_pkt.ProcessStreamingData(temp);
                 for (int cnt = 4 + clsPacket.STR_SAMPLES * Common.BYTES_PER_STREAMING_SAMPLE; cnt < bytes_read; cnt++)
                     rx_pkt.RunPktRxStateMachine(temp[cnt]);   // a reply read along with the stream packet
             }

@@ -378,7 +378,7 @@ namespace DeviceStandIn
             }
         }
 
-        // Panel stream: [0x12][0x7D][seq LSB][seq MSB][50 samples of BYTES_PER_STREAMING_SAMPLE], paced by the wireless rate.
+        // Panel stream: [0x12][0x7D][seq MSB][seq LSB][50 samples of BYTES_PER_STREAMING_SAMPLE], paced by the wireless rate.
         // No byte after the first is 0x12 (sequence numbers skip such values, samples move a count),
         // since NordaLia's receiver takes any 0x12 in a stream packet for the start of a reply.
         void StreamLoop()
@@ -402,7 +402,7 @@ namespace DeviceStandIn
                             pkt = new byte[4 + clsPacket.STR_SAMPLES * Common.BYTES_PER_STREAMING_SAMPLE];
                             pkt[0] = REPLY_SYNC; pkt[1] = (byte)CMD.PANEL_GET_SR_DATA;
                             if (o.CleanStream) while ((byte)seq == REPLY_SYNC || seq >> 8 == REPLY_SYNC) seq++;
-                            pkt[2] = (byte)seq; pkt[3] = (byte)(seq >> 8);
+                            pkt[2] = (byte)(seq >> 8); pkt[3] = (byte)seq;
                             seq++;
                             for (int i = 0; i < clsPacket.STR_SAMPLES; i++, sample++)
                                 StreamSample(sample / sps).CopyTo(pkt, 4 + i * Common.BYTES_PER_STREAMING_SAMPLE);

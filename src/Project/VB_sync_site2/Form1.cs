@@ -587,7 +587,7 @@ namespace NordaLia
                     len = 250;
 
                     state = USART_RX_STATE.USART_RX_IDLE;
-                    data = pkt;
+                    for (int i = 0; i < pkt.Length && i < data.Length; i++) data[i] = pkt[i];   // the receive buffer stays for the packets that follow
 
                     Common.SetRxPacketCallback cbProcessPacket;
                     cbProcessPacket = new Common.SetRxPacketCallback(Common.ProcessPacket);
@@ -691,7 +691,7 @@ namespace NordaLia
             for (int i = 4; i < 772; i++) data[i] = 0x0;
         }
 
-        public ushort GetSeqNumPanel() { return Common.MAKE_U16(data[3], data[2]); }
+        public ushort GetSeqNumPanel() { return Common.MAKE_U16(data[2], data[3]); }
 
         public string GetMicroHex() { return sync.ToString("X"); }
         public string GetCMDHex() { return cmd.ToString("X"); }
