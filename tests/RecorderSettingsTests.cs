@@ -120,7 +120,7 @@ namespace NordaLia.Tests
             var expected = new (string, string)[] {
                 ("lblSyncSpeed", "SYNC_97_5_PERCENT"), ("lblStartsSamplingRate", "RATE_1500_sps"), ("lblSyncType", "SYNC_TYPE_ALT"),
                 ("lblLongSecs", "5 second(s)"), ("lblNumStarts", "4"), ("lblMaxSenseCurr", "500"),
-                ("lblStartsPages", "2048"), ("lblLongPages", "6144") };
+                ("lblStartsPages", "2048"), ("lblLongPages", "6144"), ("lblSlipTime", "GARRITIX_STD_3_5_SEC") };
             foreach (var (label, value) in expected) Assert.Equal(label + "=" + value, label + "=" + f.Text(label));
         }
 

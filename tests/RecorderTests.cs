@@ -37,7 +37,7 @@ namespace NordaLia.Tests
             f.Ui(() => { f.Get<Label>("lblFirmwareRev").Text = f.Get<Label>("lblDeviceStarts").Text = ""; });
             Run("btnGetDevInfo", "Get Sync-Rite info");
             var expected = new (string, string)[] {
-                ("lblMaxSenseCurr", "1000"), ("lblSyncSpeed", ((enumSyncSpeed)10).ToString()), ("lblSlipTime", ((enumSlipZeroTime)0).ToString()),
+                ("lblMaxSenseCurr", "1000"), ("lblSyncSpeed", ((enumSyncSpeed)10).ToString()), ("lblSlipTime", ((enumSlipZeroTime)3).ToString()),
                 ("lblStartsSamplingRate", "RATE_3000_sps"), ("lblLongSecs", "1 second(s)"), ("lblSyncType", "SYNC_TYPE_VOLTAGE"),
                 ("lblStartsPages", "1024"), ("lblLongPages", "7168"), ("lblNumStarts", "8"), ("lblDeviceTotHours", "72"),
                 ("lblDeviceStarts", "3"), ("lblDeviceSyncTrigs", "3"), ("lblDeviceRelTrigs", "0"), ("lblFirmwareRev", "2.14"),

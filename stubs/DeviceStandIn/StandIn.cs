@@ -97,7 +97,7 @@ namespace DeviceStandIn
             lockStatus = o.Locked ? enumLockStatus.SECURITY_LOCKED : enumLockStatus.SECURITY_UNLOCKED;
             rate = o.Rate;
             lastRate = rate == 255 ? (byte)enumSamplingRate.RATE_1000_sps : rate;
-            ushort[] cfg = { 10 /* SYNC_95_0_PERCENT, STANDARD_2_0_SEC */, 0, 1023, 1024, 8191, 8, (ushort)o.MaxCurrent,
+            ushort[] cfg = { 3 << 5 | 10 /* GARRITIX_STD_3_5_SEC, SYNC_95_0_PERCENT */, 0, 1023, 1024, 8191, 8, (ushort)o.MaxCurrent,
                              (ushort)enumSamplingRate.RATE_3000_sps, 4 /* RATE_1_SEC */, 0 /* SYNC_TYPE_VOLTAGE */ };
             for (int i = 0; i < cfg.Length; i++) Put16(config, 2 * i, cfg[i]);
             status = FactoryPanel();

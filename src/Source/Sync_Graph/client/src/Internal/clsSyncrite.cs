@@ -252,7 +252,7 @@ namespace NordaLia
                 {
                     if (value.ToString() == Program.this_form.cmbbxSyncPercent.SelectedItem.ToString())
                     {
-                        sync_speed = (ushort)value;
+                        sync_speed = (ushort)((int)Common.syncrite.config.ReturnSlipTime() << 5 | (int)value);   // keeps the recorder's slip zero time
                         break;
                     }
                 }
