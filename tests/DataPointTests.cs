@@ -73,5 +73,11 @@ namespace NordaLia.Tests
                 if (type == DATASET_TYPE.AVERAGE) Assert.Equal(pt.time, back.time);
             }
         }
+
+        [Fact]
+        public void FiveBytesMakeAFortyBitValueFirstByteOnTop()
+        {
+            Assert.Equal(0x8182838485L, Common.MAKE_40(0x81, 0x82, 0x83, 0x84, 0x85));
+        }
     }
 }

@@ -115,7 +115,7 @@ namespace NordaLia
         }
         public static Int64 MAKE_40(byte first, byte second, byte third, byte fourth, byte fifth)
         {
-            return (Int64)((first) | (second << 24) | (third << 16) | (fourth << 8) | (fifth));
+            return ((Int64)first << 32) | ((Int64)second << 24) | ((Int64)third << 16) | ((Int64)fourth << 8) | (Int64)fifth;
 
         }
         public static Int32 MAKE_S32(byte first, byte second, byte third, byte fourth)
