@@ -48,6 +48,25 @@ namespace NordaLia.Tests
         }
 
         [Fact]
+        public void GetSyncRiteInfoLeavesAPanelInCommandModePassingItsText()
+        {
+            var pak = new clsPacket(CMD.PANEL_SEND_CONNECTION);
+            pak.data[0] = (byte)((int)PANEL_CONN.CMD_MODE | (f.Ui(() => f.Form.panelStreamingData) ? 0x8 : 0));
+            pak.FillPakChksum();
+            try
+            {
+                f.Ui(() => Common.setMode(PROGRAM_STATE.GETTING_INFO));
+                f.Form.BeginInvoke(new Action(() => Common.ProcessPacket(pak)));
+                System.Threading.Thread.Sleep(1000);
+                bool asked = f.Ui(() => Application.OpenForms.Cast<Form>().Any(x => x != f.Form && x.Visible && x.Modal));
+                if (asked) f.AnswerMessage();
+                Assert.False(asked, "a message box over the panel's command mode");
+                Assert.Equal(PROGRAM_STATE.PASSING, Common.mode);
+            }
+            finally { f.Ui(() => Common.setMode(PROGRAM_STATE.IDLE)); }
+        }
+
+        [Fact]
         public void GetCountersShowsTheCountersAndStarsTheRecordedOnes()
         {
             f.Ui(() => f.Get<Label>("lblCurrStartSection").Text = "");

@@ -246,7 +246,7 @@ namespace NordaLia
                             setMode(PROGRAM_STATE.IDLE);
                         }
                     }
-                    else
+                    else if (mode != PROGRAM_STATE.PASSING)   // in command mode the panel passes the wireless module's text
                     {
                         MessageBox.Show("Currently no wireless connection.");
                         setMode(PROGRAM_STATE.IDLE);
