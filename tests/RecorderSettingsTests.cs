@@ -270,8 +270,13 @@ namespace NordaLia.Tests
             Assert.Equal(PROGRAM_STATE.SR_DIRECT, Common.mode);
 
             f.Ui(() => { foreach (string c in shown) Get<Control>(c).Text = ""; });
-            f.Click("btnGetDevInfo");
-            WaitDirect(() => f.Text("lblCurrMaxRate") != "", "Get Sync-Rite info");
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = new System.Globalization.CultureInfo("de-DE");   // a PC with a decimal comma
+            try
+            {
+                f.Click("btnGetDevInfo");
+                WaitDirect(() => f.Text("lblCurrMaxRate") != "", "Get Sync-Rite info");
+            }
+            finally { System.Globalization.CultureInfo.DefaultThreadCurrentCulture = null; }
             string[] values = { "2.14", "1.07", "4.77", "0006664F3D5E", "0006664A21C7", "8", "3", "RATE_1000_sps" };
             Assert.Equal(shown.Zip(values, (c, v) => c + "=" + v), shown.Select(c => c + "=" + f.Text(c)));
 

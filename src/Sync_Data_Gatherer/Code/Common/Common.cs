@@ -1215,7 +1215,9 @@ namespace NordaLia
                         myChar[i] = (char)pak.data[i];
                     }
                     String result = new String(myChar, 0, pak.GetLen());
-                    syncrite.setBTVersion(Double.Parse(System.Text.RegularExpressions.Regex.Match(result, @"[0-9]+\.[0-9]+").Value));
+                    double btVersion;   // 0 when the reply holds no version
+                    Double.TryParse(System.Text.RegularExpressions.Regex.Match(result, @"[0-9]+\.[0-9]+").Value, NumberStyle, CultureFormat, out btVersion);
+                    syncrite.setBTVersion(btVersion);
                     displayDeviceWLModFW(); 
                     syncrite.requestRemAddress();
                     break;
