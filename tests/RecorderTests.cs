@@ -86,10 +86,14 @@ namespace NordaLia.Tests
             return Items("lstboxStarts");
         }
 
+        static int PageRequests() { return File.ReadAllText(Environment.GetEnvironmentVariable("DEVICE_LOG")).Split(new[] { "PC_GET_PAGE" }, StringSplitOptions.None).Length - 1; }
+
         [Fact]
         public void GetStartTimesListsPowerDownAndUpOfEveryStart()
         {
+            int requests = PageRequests();
             string[] starts = StartTimes();
+            Assert.Equal(8, PageRequests() - requests);   // the first page of each start, once
             DateTime[] pu = new DateTime[3];
             for (int k = 0; k < 3; k++)
             {

@@ -144,7 +144,6 @@ namespace NordaLia
             Program.this_form.packetList = new clsPacket[num_starts];
             for (int j = 0; j < num_starts; j++)
                 Program.this_form.packetList[j] = new clsPacket();
-            GetDataSet(DATASET_TYPE.START, pages_requested);
 
             for (int i = 0; i < num_starts; i++)
 
