@@ -273,8 +273,8 @@ namespace NordaLia
         public void SetText(Control c,ToolStripStatusLabel l, string s)
         {
             if (c.InvokeRequired) {
-                Common.SetControlTextCallback threadsafetext = new Common.SetControlTextCallback(SetText);
-                IAsyncResult result = this.BeginInvoke(threadsafetext, new object[] { l, s });
+                Common.SetStatusTextCallback threadsafetext = new Common.SetStatusTextCallback(SetText);
+                IAsyncResult result = this.BeginInvoke(threadsafetext, new object[] { c, l, s });
                 return;
             }
             else {

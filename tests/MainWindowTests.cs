@@ -128,6 +128,15 @@ namespace NordaLia.Tests
         }
 
         [Fact]
+        public void StatusTextSetFromAnotherThreadReachesTheStatusLabel()
+        {
+            var t = new System.Threading.Thread(() => f.Form.SetText(f.Get<Control>("statusStrip1"), f.Form.toolStripStatus, "from a worker"));
+            t.Start();
+            t.Join();
+            f.WaitFor(() => f.Form.toolStripStatus.Text == "from a worker", "the status text");
+        }
+
+        [Fact]
         public void LogTabShowsTheLogAndExitCloses()
         {
             f.Ui(() => f.Form.LogInfo("hello from the test"));

@@ -2019,6 +2019,7 @@ namespace NordaLia
         public static int rebootCount = 0;        
         public static bool haveSRAddressInfo = false;
         public delegate void SetControlTextCallback(System.Windows.Forms.Control c, string s);        
+        public delegate void SetStatusTextCallback(System.Windows.Forms.Control c, System.Windows.Forms.ToolStripStatusLabel l, string s);
         public delegate void setRadioButtonCallback(bool b, System.Windows.Forms.RadioButton button);
         public delegate void setButtonCallback(bool b, System.Windows.Forms.Button button);
         public delegate void SetDataCallback(string text);
