@@ -162,6 +162,19 @@ namespace NordaLia.Tests
         }
 
         [Fact]
+        public void StopDuringACaptureDropsItAndStaysStopped()
+        {
+            Streaming();
+            SetTrigger((int)TRIG_SOURCE.VOLTAGE, "250", true, 6000, "50");
+            Check("radbtnTrigNormal");
+            f.WaitFor(() => Trig.GetTrigState() == TRIG_STATE.TRIGGERED, "a trigger");
+            Check("radbtnTrigStop");
+            System.Threading.Thread.Sleep(9000);   // past the trigger timer: 6000 samples at 1000 sps give it 7.5 s
+            Assert.True(f.Form.BeginInvoke(new Action(() => { })).AsyncWaitHandle.WaitOne(10000), "the UI thread does not answer");
+            Assert.Equal(TRIG_STATE.STOPPED, f.Ui(() => Trig.GetTrigState()));
+        }
+
+        [Fact]
         public void TriggerFilesRecordEachCaptureAndOpenAgain()
         {
             Streaming();

@@ -37,6 +37,7 @@ namespace NordaLia
             numPoints = num_pts;
             triggerTimer = new System.Timers.Timer();
             triggerTimer.Elapsed += new System.Timers.ElapsedEventHandler(TriggerTimerElapsed);
+            triggerTimer.SynchronizingObject = Program.this_form;   // on the UI thread, with the packets and the plots
             SetTriggerTimerInterval();
         }
         #endregion
@@ -161,6 +162,7 @@ namespace NordaLia
         public void SetTrigNumSamples(int samples)
         {
             RingbufChangeSize(samples);
+            numPoints = samples;
             SetTriggerTimerInterval();
         }
 
@@ -431,6 +433,7 @@ namespace NordaLia
         private void TriggerTimerElapsed(object sender, EventArgs eArgs)
         {
             StopTriggerTimer();
+            if (trig_state != TRIG_STATE.TRIGGERED) return;   // stopped or changed since: the capture is dropped, as the packets drop it
 
             clsDataPoint pt = new clsDataPoint(new byte[5], 0);
 
