@@ -464,7 +464,7 @@ namespace NordaLia
                     Program.this_form.timer.Stop();
                     syncrite.config.SetSampRate((enumSamplingRate)(pak.data[0]));
                     Program.this_form.lblCurrMaxRate.Text = ((enumSamplingRate)(pak.data[0])).ToString();
-                    if (counter == 1 && (pak.data[0] == 0xFF || pak.data[0] == 0))
+                    if (counter == 1 && (pak.data[0] == (byte)enumSamplingRate.RATE_STOPPED || pak.data[0] == 0))
                     {
                         Program.this_form.timer.Stop();                       
                         counter++;
@@ -480,7 +480,7 @@ namespace NordaLia
                     else if (counter >= 4)
                     {
                         Program.this_form.timer.Stop();
-                        if (pak.data[0] != 0xFF && pak.data[0] != 0)
+                        if (pak.data[0] != (byte)enumSamplingRate.RATE_STOPPED && pak.data[0] != 0)
                         {
                             Program.this_form.btnRateToggle.Text = "Stop Streaming Data";
                         }                        
@@ -719,7 +719,7 @@ namespace NordaLia
             {
                 case CMD.WL_SEND_MAX_WL_RATE:
                     syncrite.config.SetSampRate((enumSamplingRate)(pak.data[0]));
-                    if (pak.data[0] == 0xFF)
+                    if (pak.data[0] == (byte)enumSamplingRate.RATE_STOPPED)
                     {
                         Program.this_form.btnRateToggle.Text = "Resume Streaming Data";
                     }
@@ -906,7 +906,7 @@ namespace NordaLia
                 case CMD.WL_SEND_MAX_WL_RATE:
                     Program.this_form.timer.Stop();
                     syncrite.config.SetSampRate((enumSamplingRate)(pak.data[0]));
-                    if (pak.data[0] == 0xFF)
+                    if (pak.data[0] == (byte)enumSamplingRate.RATE_STOPPED)
                     {
                         Program.this_form.btnRateToggle.Text = "Resume Streaming Data";
                     }
@@ -1279,7 +1279,7 @@ namespace NordaLia
                     Program.this_form.lblCurrMaxRate.Text = ((enumSamplingRate)(pak.data[0])).ToString();
                     Program.this_form.enableButton(Program.this_form.btnGetStartData);
                     Program.this_form.enableButton(Program.this_form.btnGetSelLongPages);
-                    if (pak.data[0] == 0xFF)
+                    if (pak.data[0] == (byte)enumSamplingRate.RATE_STOPPED)
                         Program.this_form.btnRateToggle.Text = "Resume Streaming Data";
                     else
                         Program.this_form.btnRateToggle.Text = "Stop Streaming Data";
@@ -1516,7 +1516,7 @@ namespace NordaLia
                 case CMD.WL_SEND_MAX_WL_RATE:
                     Program.this_form.timer.Stop();
                     syncrite.config.SetSampRate((enumSamplingRate)(pak.data[0]));
-                    if (pak.data[0] == 0xFF)
+                    if (pak.data[0] == (byte)enumSamplingRate.RATE_STOPPED)
                     {
                         Program.this_form.btnRateToggle.Text = "Resume Streaming Data";
                     }

@@ -368,10 +368,10 @@ namespace NordaLia
                     this.chartStart.ChartAreas.FindByName("chartareaVI").AxisY2.Maximum = axisMax;
                 }
             }
-            chartStart.ChartAreas[0].CursorX.Interval = 0;
-            chartStart.ChartAreas[0].CursorY.Interval = 0;
-            chartStart.ChartAreas[1].CursorX.Interval = 0;
-            chartStart.ChartAreas[1].CursorY.Interval = 0;
+            chartStart.ChartAreas[CHART_AREA_VI].CursorX.Interval = 0;
+            chartStart.ChartAreas[CHART_AREA_VI].CursorY.Interval = 0;
+            chartStart.ChartAreas[CHART_AREA_BOOL].CursorX.Interval = 0;
+            chartStart.ChartAreas[CHART_AREA_BOOL].CursorY.Interval = 0;
         }
 
         private void radioButton3_CheckedChanged(object sender, EventArgs e)
@@ -400,10 +400,10 @@ namespace NordaLia
 
             chartStream2.ResetAutoValues();
             chartStream2.ChartAreas.FindByName("chartareaVI").RecalculateAxesScale();
-            chartStream2.ChartAreas[0].CursorX.Interval = 0;
-            chartStream2.ChartAreas[0].CursorY.Interval = 0;
-            chartStream2.ChartAreas[1].CursorX.Interval = 0;
-            chartStream2.ChartAreas[1].CursorY.Interval = 0;
+            chartStream2.ChartAreas[CHART_AREA_VI].CursorX.Interval = 0;
+            chartStream2.ChartAreas[CHART_AREA_VI].CursorY.Interval = 0;
+            chartStream2.ChartAreas[CHART_AREA_BOOL].CursorX.Interval = 0;
+            chartStream2.ChartAreas[CHART_AREA_BOOL].CursorY.Interval = 0;
         }
 
         private void radioButton6_CheckedChanged(object sender, EventArgs e)

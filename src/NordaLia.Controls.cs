@@ -309,17 +309,17 @@ namespace NordaLia
             {
                 clsPacket pkt = new clsPacket(CMD.PC_SET_WL_REM_ADDRESS);
                 pkt.SetMicro(DEST_BIT.DEST_WL);
-                if (!Regex.IsMatch(txtbxRemoteAddress_input.Text, "^[a-zA-Z0-9]*$") || txtbxRemoteAddress_input.Text.Length!=12)
+                if (!Regex.IsMatch(txtbxRemoteAddress_input.Text, "^[a-zA-Z0-9]*$") || txtbxRemoteAddress_input.Text.Length!=Common.BT_ADDR_LEN)
                 {
                     MessageBox.Show("Remote address must be 12 alphanumeric characters.");
 
                     return;
                 }
-                for (int i = 0; i < 12; i++)
+                for (int i = 0; i < Common.BT_ADDR_LEN; i++)
                 {
                     pkt.data[i] = (byte)txtbxRemoteAddress_input.Text[i];
                 }
-                pkt.SetLen(12);
+                pkt.SetLen(Common.BT_ADDR_LEN);
                 Common.SendPacket(pkt);
 
             }
@@ -588,13 +588,13 @@ namespace NordaLia
                     Program.this_form.Update();
                 }
                 Program.this_form.toolStripProgressBar1.Value = 0;
-                Program.this_form.toolStripStatus.Text = "Idle";
+                Program.this_form.toolStripStatus.Text = Common.IDLE_TEXT;
             }
         }
 
         public void RebootSystem()
         {
-            if (Common.rebootCount < 2)
+            if (Common.rebootCount < Common.MAX_REBOOT_COUNT)
             {
                 Common.pending_cmd = CMD.PANEL_SET_STREAMING;
                 Common.pending_pkt = new clsPacket(CMD.PANEL_SET_STREAMING);
@@ -635,7 +635,7 @@ namespace NordaLia
         public void FlashErased()
         {
             Program.this_form.toolStripProgressBar1.Value = 0;
-            Program.this_form.toolStripStatus.Text = "Idle";
+            Program.this_form.toolStripStatus.Text = Common.IDLE_TEXT;
             MessageBox.Show("Flash has finished erasing.","Done Erasing Flash",MessageBoxButtons.OK);
         }
 
@@ -701,7 +701,7 @@ namespace NordaLia
                 txtbxAddressInfo.Text= myEntry.Substring(15).TrimEnd('}','\r','\n');
             }
             else {
-                txtbxAddressInfo.Text = "No data";
+                txtbxAddressInfo.Text = Common.NO_DATA;
             }
             Common.haveSRAddressInfo = true;
         }
@@ -720,7 +720,7 @@ namespace NordaLia
         public void InvalidateDeviceHistory()
         {
             haveHistory = false;
-            lblRecordsTime.Text = "No data";
+            lblRecordsTime.Text = Common.NO_DATA;
             disableRawDataPage();
         }
         public void ValidateDeviceHistory()

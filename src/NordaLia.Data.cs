@@ -133,14 +133,14 @@ namespace NordaLia
                 log = file.parseCSV(dlg.FileName);
                 foreach (DATASET_TYPE elem in Enum.GetValues(typeof(DATASET_TYPE)))
                 {
-                    if (elem.ToString() == log[0][0])
+                    if (elem.ToString() == log[Common.CSV_FILE_TYPE][0])
                     {
                         type = elem;
                         break;
                     }
                 }
-                if (log[0][0] == "CONT") type = DATASET_TYPE.STREAM;
-                else if (log[0][0] == "LONG") type = DATASET_TYPE.AVERAGE;
+                if (log[Common.CSV_FILE_TYPE][0] == "CONT") type = DATASET_TYPE.STREAM;
+                else if (log[Common.CSV_FILE_TYPE][0] == "LONG") type = DATASET_TYPE.AVERAGE;
 
 
                 clsDataPoint[] stream_points;
@@ -148,7 +148,7 @@ namespace NordaLia
                 switch (type)
                 {
                     case DATASET_TYPE.START:
-                        pts_in_parse = log.Count - 5 - 3;
+                        pts_in_parse = log.Count - Common.CSV_FILE_OFFSET_STARTS - 3;
                         pages = new clsFlashPage[(int)(Math.Ceiling((double)(pts_in_parse) / Common.PTS_PER_PAGE))];
                         for (int i = 0; i < pages.Length; i++)
                         {
@@ -156,7 +156,7 @@ namespace NordaLia
                         }
                         foreach (enumSamplingRate elem in Enum.GetValues(typeof(enumSamplingRate)))
                         {
-                            if (elem.ToString() == log[1][0])
+                            if (elem.ToString() == log[Common.CSV_FILE_STARTS_RATE][0])
                             {
                                 read_rate = elem;
                                 break;
@@ -165,19 +165,19 @@ namespace NordaLia
 
 
                         foreach (enumSamplingRate elem in Enum.GetValues(typeof(enumSamplingRate)))
-                            if (elem.ToString() == log[1][0])
+                            if (elem.ToString() == log[Common.CSV_FILE_STARTS_RATE][0])
                             {
                                 Common.syncrite.config.SetSampRate(elem);
                                 break;
                             }
-                        lblPDTime.Text = log[2][0] + log[2][1];
-                        lblPUTime.Text = log[3][0] + log[3][1];
+                        lblPDTime.Text = log[Common.CSV_FILE_STARTS_PD_INDEX][0] + log[Common.CSV_FILE_STARTS_PD_INDEX][1];
+                        lblPUTime.Text = log[Common.CSV_FILE_STARTS_PU_INDEX][0] + log[Common.CSV_FILE_STARTS_PU_INDEX][1];
 
                         ClearChartSeries(chartStart);
 
                         for (int ind_page = 0; ind_page < pages.Length; ind_page++)
                         {
-                            range = 5;
+                            range = Common.CSV_FILE_OFFSET_STARTS;
                             for (int ind_pt = 0; ind_pt < Common.PTS_PER_PAGE && range < log.Count; ind_pt++)   // the last page may end early
                             {
                                 if (ind_page == 0 && ind_pt == 0) ind_pt = 2;
@@ -194,11 +194,11 @@ namespace NordaLia
                             }
                         }
                         GC.Collect();
-                        DisplayDataSet(chartStart, pages, DATASET_TYPE.START, 0, pages.Length - 1, 6000d / (int)read_rate);
+                        DisplayDataSet(chartStart, pages, DATASET_TYPE.START, 0, pages.Length - 1, (double)Common.FULL_RATE / (int)read_rate);
                         break;
                     case DATASET_TYPE.AVERAGE:
 
-                        pts_in_parse = log.Count - 3 - 1;
+                        pts_in_parse = log.Count - Common.CSV_FILE_OFFSET_LONGS - 1;
                         pages = new clsFlashPage[(int)(Math.Ceiling((double)(pts_in_parse) / Common.PTS_PER_AVG_PAGE))];
                         for (int i = 0; i < pages.Length; i++)
                         {
@@ -208,7 +208,7 @@ namespace NordaLia
                         ClearChartSeries(chartLong);
                         for (int ind_page = 0; ind_page < pages.Length; ind_page++)
                         {
-                            range = 3;
+                            range = Common.CSV_FILE_OFFSET_LONGS;
                             for (int ind_pt = 0; ind_pt < Common.PTS_PER_AVG_PAGE; ind_pt++)
                             {
                                 try
@@ -227,7 +227,7 @@ namespace NordaLia
                         DisplayDataSet(chartLong, pages, DATASET_TYPE.AVERAGE, 0, pages.Length - 1);
                         break;
                     case DATASET_TYPE.STREAM:
-                        pts_in_parse = log.Count - 3;
+                        pts_in_parse = log.Count - Common.CSV_FILE_OFFSET_CONT;
                         stream_points = new clsDataPoint[pts_in_parse];
                         for (int i = 0; i < pts_in_parse; i++) stream_points[i] = new clsDataPoint();
                         foreach (enumSamplingRate elem in Enum.GetValues(typeof(enumSamplingRate)))
@@ -240,7 +240,7 @@ namespace NordaLia
                         }
                         if (cmbbxStreamingOptions.SelectedIndex < 0) cmbbxStreamingOptions.SelectedIndex = 3;
                         ClearChartSeries(chartStream2);
-                        range = 3;
+                        range = Common.CSV_FILE_OFFSET_CONT;
                         for (int ind_pt = 0; ind_pt < stream_points.Length; ind_pt++)
                         {
                             try
@@ -524,9 +524,9 @@ namespace NordaLia
                     lblInvalidT.Visible = false;
                     labelTwarning.Visible = false;
                     lblCurrentWarning.Visible = false;
-                    labelIfield.Text = "No data";
-                    labelTfield.Text = "No data";
-                    lblRfield25.Text = "N/A";
+                    labelIfield.Text = Common.NO_DATA;
+                    labelTfield.Text = Common.NO_DATA;
+                    lblRfield25.Text = Common.N_A;
                     
                 }
                 else
@@ -837,7 +837,7 @@ namespace NordaLia
             pkt.data[0] = 0;
             if (!CurrentSensorPresent)
             {
-                pkt.data[0] += 4;
+                pkt.data[0] += clsPanel.CURRENT_SENSOR_MASK;
             }
             Common.SendPacket(pkt);
         }
@@ -846,10 +846,10 @@ namespace NordaLia
         public void setGenPanelSettings(byte data)
         {
 
-            checkboxPanelLight.Checked = ((data & 0x01) == 0x01);
-            DisplayPolarity(((data & 0x02) == 0x02));
-            SetCurrentSensorPresent(!((data & 0x04) == 0x04));
-            if ((data & 0x08) == 0x08)
+            checkboxPanelLight.Checked = ((data & clsPanel.BACKLIGHT_MASK) == clsPanel.BACKLIGHT_MASK);
+            DisplayPolarity(((data & clsPanel.POLARITY_MASK) == clsPanel.POLARITY_MASK));
+            SetCurrentSensorPresent(!((data & clsPanel.CURRENT_SENSOR_MASK) == clsPanel.CURRENT_SENSOR_MASK));
+            if ((data & clsPanel.OUTPUT_RANGE_MASK) == clsPanel.OUTPUT_RANGE_MASK)
             {
                 lblPanelScale.Text = "0-5V & 0-20mA";
                 PANEL_SCALE = true;
@@ -859,9 +859,9 @@ namespace NordaLia
                 lblPanelScale.Text = "1-5V & 4-20mA";
                 PANEL_SCALE = false;
             }
-            checkboxRelay1Polarity.Checked = ((data & 0x10) == 0x10);
-            checkboxRelay2Polarity.Checked = ((data & 0x20) == 0x20);
-            checkboxRelay3Polarity.Checked = ((data & 0x40) == 0x40);
+            checkboxRelay1Polarity.Checked = ((data & clsPanel.POLARITY_1_MASK) == clsPanel.POLARITY_1_MASK);
+            checkboxRelay2Polarity.Checked = ((data & clsPanel.POLARITY_2_MASK) == clsPanel.POLARITY_2_MASK);
+            checkboxRelay3Polarity.Checked = ((data & clsPanel.POLARITY_3_MASK) == clsPanel.POLARITY_3_MASK);
         }
 
         public void DisplayPolarity(bool b)
@@ -953,7 +953,7 @@ namespace NordaLia
                 "\r\nTotal Pages for Starts: " + Common.syncrite.flash.TotalStartPages().ToString() +
                 "\r\nTotal Pages for Avg. Data: " + Common.syncrite.flash.TotalLongPages().ToString() +
                 "\r\nStarts Sampling Rate: " + Common.syncrite.config.ReturnStartsSamplingRate().ToString() +
-                "\r\nAvg. Data Time Period: " + (Common.syncrite.config.ReturnSecsPerLong() * 0.25).ToString()
+                "\r\nAvg. Data Time Period: " + (Common.syncrite.config.ReturnSecsPerLong() * Common.LONG_TIMEBASE).ToString()
                 + "\r\nMax Current: " + Common.syncrite.config.GetMaxCurrent().ToString() + "\r\n";
         }
         private void PanelFactoryReset()

@@ -460,7 +460,7 @@ namespace NordaLia
         {
             clsPacket pak = new clsPacket(CMD.PC_SET_MAX_WL_RATE);
             pak.SetMicro(DEST_BIT.DEST_WL);
-            pak.data[0] = 255;
+            pak.data[0] = (byte)enumSamplingRate.RATE_STOPPED;
             Common.SendPacket(pak);
         }
         public void resumeStreaming()
@@ -730,7 +730,7 @@ namespace NordaLia
                     return;
                 }
                 float vo = float.Parse(txtbxVoltageOffset.Text);
-                int v_m = (int)(-vm * 0.4914629f * 2.048 * Math.Pow(2, 16));
+                int v_m = (int)(-vm * Common.K * 2.048 * Math.Pow(2, 16));
                 int v_o = (int)((vo + 2.5f) * 2.048 * vm * Math.Pow(2, 16) * Math.Pow(2, 4));
 
                 clsPacket pak = new clsPacket(CMD.PANEL_SET_OUTPUT_SCALING);
@@ -772,8 +772,8 @@ namespace NordaLia
 
         private void fillVIValues()
         {
-            lblVoltageMultiplier.Text = (-Common.VOLT_MULTIPLIER / 0.4914629f).ToString("0.####");
-            lblVoltageOffset.Text = ((-Common.VOLT_OFFSET - 2.5f) * 0.4914629f - 2.5f).ToString("0.####");
+            lblVoltageMultiplier.Text = (-Common.VOLT_MULTIPLIER / Common.K).ToString("0.####");
+            lblVoltageOffset.Text = ((-Common.VOLT_OFFSET - 2.5f) * Common.K - 2.5f).ToString("0.####");
             lblCurrentMultiplier.Text = Common.CURRENT_MULTIPLIER.ToString("0.####");
             lblCurrentOffset.Text = (Common.CURRENT_OFFSET).ToString("0.####");
         }

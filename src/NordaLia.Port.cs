@@ -125,10 +125,10 @@ namespace NordaLia
             chartLong.Series[SERIES_AC].IsVisibleInLegend = false;
 
             //get rid of the crosshairs, they arent accurate
-            chartLong.ChartAreas[0].CursorX.Interval = 0.0;
-            chartLong.ChartAreas[0].CursorY.Interval = 0.0;
-            chartLong.ChartAreas[1].CursorX.Interval = 0.0;
-            chartLong.ChartAreas[1].CursorY.Interval = 0.0;
+            chartLong.ChartAreas[CHART_AREA_VI].CursorX.Interval = 0.0;
+            chartLong.ChartAreas[CHART_AREA_VI].CursorY.Interval = 0.0;
+            chartLong.ChartAreas[CHART_AREA_TEMP].CursorX.Interval = 0.0;
+            chartLong.ChartAreas[CHART_AREA_TEMP].CursorY.Interval = 0.0;
 
 
         }
@@ -148,7 +148,7 @@ namespace NordaLia
                 GetNextTrigFilename();
                 trig_writer.Write(DATASET_TYPE.STREAM.ToString() + ", ,VM,VO,IM,IO,IMax\r\n" + rate.ToString() + "," + time.ToString() +
                                                                              "," + Math.Round((double)(-Common.VOLT_MULTIPLIER / .4914629757f), 4).ToString(Common.CultureFormat)
-                                                                             + "," + Math.Round(((-Common.VOLT_OFFSET - 2.5) * .4914628863334656 - 2.5), 4).ToString(Common.CultureFormat)
+                                                                             + "," + Math.Round(((-Common.VOLT_OFFSET - 2.5) * Common.K - 2.5), 4).ToString(Common.CultureFormat)
                                                                              + "," + Math.Round((double)Common.CURRENT_MULTIPLIER, 4).ToString(Common.CultureFormat)
                                                                              + "," + Math.Round((double)Common.CURRENT_OFFSET, 4).ToString(Common.CultureFormat)
                                                                              + "," + Common.syncrite.config.GetMaxCurrent().ToString(Common.CultureFormat)
@@ -367,7 +367,7 @@ namespace NordaLia
             }
 
             //Timeout with only expecting ACK.
-            if (Common.pending_cmd == CMD.PANEL_SET_STREAMING && Common.pending_pkt.data[0] == 2)
+            if (Common.pending_cmd == CMD.PANEL_SET_STREAMING && Common.pending_pkt.data[0] == (int)PANEL_CONN.STREAMING)
             {
                 Common.pending_cmd = CMD.PC_CMD_NONE;
                 Program.this_form.Wait(15000, "Waiting for Wireless Module Reset");
@@ -717,10 +717,10 @@ namespace NordaLia
                 {
                     StreamWriter sw = new StreamWriter(saveFileDialog.FileName);
 
-                    avg_data = DATASET_TYPE.AVERAGE.ToString() + ", ,VM,VO,IM,IO,IMax\r\nAvg. Data Time Period: " + (Common.syncrite.config.ReturnSecsPerLong() * .25).ToString(Common.CultureFormat) +
+                    avg_data = DATASET_TYPE.AVERAGE.ToString() + ", ,VM,VO,IM,IO,IMax\r\nAvg. Data Time Period: " + (Common.syncrite.config.ReturnSecsPerLong() * Common.LONG_TIMEBASE).ToString(Common.CultureFormat) +
                                                                         ",Rfield @ 25C: " + RField.ToString(Common.CultureFormat) +
                                                                         "," + Math.Round((double)(-Common.VOLT_MULTIPLIER / .4914629757f), 4).ToString(Common.CultureFormat) +
-                                                                        "," + Math.Round(((-Common.VOLT_OFFSET - 2.5) * .4914628863334656 - 2.5), 4).ToString(Common.CultureFormat) +
+                                                                        "," + Math.Round(((-Common.VOLT_OFFSET - 2.5) * Common.K - 2.5), 4).ToString(Common.CultureFormat) +
                                                                         "," + Math.Round((double)Common.CURRENT_MULTIPLIER, 4).ToString(Common.CultureFormat) +
                                                                         "," + Math.Round((double)Common.CURRENT_OFFSET, 4).ToString(Common.CultureFormat) +
                                                                         "," + Common.syncrite.config.GetMaxCurrent().ToString(Common.CultureFormat) +

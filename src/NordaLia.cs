@@ -480,7 +480,7 @@ namespace NordaLia
             timer.Elapsed += new ElapsedEventHandler(Timer_Done);
 
             trackbarMemUsage.Minimum = 0;
-            trackbarMemUsage.Maximum = 8192;
+            trackbarMemUsage.Maximum = NUM_FLASH_PAGES;
 
             Pupulate_Streaming_Samples();
 

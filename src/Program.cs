@@ -491,13 +491,13 @@ namespace NordaLia
         public DEST_BIT GetMicro() { return (DEST_BIT)sync; }
         public CMD GetCmd() { return (CMD)cmd; }
         public int GetLen() { return len; }
-        public int GetNumStreamingDataPts() { return len / 5; }
+        public int GetNumStreamingDataPts() { return len / Common.BYTES_PER_STREAMING_SAMPLE; }
         public int GetNumDataPts() { return len / 4 - 1; }
 
         public double GetPtPeriod()
         {
             double period = (byte)GetRate();
-            period /= 6000.0;
+            period /= Common.FULL_RATE;
             return period;
         }
 
@@ -528,31 +528,31 @@ namespace NordaLia
 
         public clsDataPoint GetDataPt(int index)
         {
-            if (cmd == (byte)CMD.PANEL_GET_SR_DATA) return new clsDataPoint(data, (long)(index * 5 + 4));
+            if (cmd == (byte)CMD.PANEL_GET_SR_DATA) return new clsDataPoint(data, (long)(index * Common.BYTES_PER_STREAMING_SAMPLE + STR_DATA_OVERHEAD_PANEL));
             else return new clsDataPoint(data, index);
         }
 
         public clsDataPoint GetDataPtPanel(int index)
         {
-            if (cmd == (byte)CMD.PANEL_GET_SR_DATA) return new clsDataPoint(data, (long)(index * 5 + 4));
+            if (cmd == (byte)CMD.PANEL_GET_SR_DATA) return new clsDataPoint(data, (long)(index * Common.BYTES_PER_STREAMING_SAMPLE + STR_DATA_OVERHEAD_PANEL));
             else return new clsDataPoint(data, index);
         }
 
         public DateTime GetPDTime()
         {
-            int time = Common.MAKE_S32(data[2], data[3], data[4], data[5]);
+            int time = Common.MAKE_S32(data[PD_TIME_INDEX], data[PD_TIME_INDEX + 1], data[PD_TIME_INDEX + 2], data[PD_TIME_INDEX + 3]);
             return Common.toDateTimeWithOffset(time);
         }
 
         public DateTime GetPUTime()
         {
-            int time = Common.MAKE_S32(data[6], data[7], data[8], data[9]);
+            int time = Common.MAKE_S32(data[PU_TIME_INDEX], data[PU_TIME_INDEX + 1], data[PU_TIME_INDEX + 2], data[PU_TIME_INDEX + 3]);
             return Common.toDateTimeWithOffset(time);
         }
 
         public DateTime GetStrTime()
         {
-            int time = Common.MAKE_S32(data[0], data[1], data[2], data[3]);
+            int time = Common.MAKE_S32(data[STR_TIME_INDEX_PANEL], data[STR_TIME_INDEX_PANEL + 1], data[STR_TIME_INDEX_PANEL + 2], data[STR_TIME_INDEX_PANEL + 3]);
             return Common.toDateTimeWithOffset(time);
         }
 
@@ -579,11 +579,11 @@ namespace NordaLia
                 if (pkt[1] == (byte)CMD.PANEL_GET_SR_DATA)
                 {
                     // mark as a streamed panel data packet
-                    sync = 0x12;
+                    sync = (byte)DEST_BIT.DEST_FAST_PC;
                     cmd = (byte)CMD.PANEL_GET_SR_DATA;
 
                     // Set pos to start of data
-                    curr_pos = 4;
+                    curr_pos = STR_DATA_OVERHEAD_PANEL;
                     len = 250;
 
                     state = USART_RX_STATE.USART_RX_IDLE;
@@ -685,13 +685,13 @@ namespace NordaLia
 
         public void MakeBlankStrPakPanel(enumSamplingRate rate, ushort seq_num)
         {
-            data[2] = (byte)(seq_num >> 8);
-            data[3] = (byte)(seq_num);
+            data[STR_SEQ_INDEX_PANEL] = (byte)(seq_num >> 8);
+            data[STR_SEQ_INDEX_PANEL + 1] = (byte)(seq_num);
             SetLen(250);
-            for (int i = 4; i < 772; i++) data[i] = 0x0;
+            for (int i = STR_DATA_OVERHEAD_PANEL; i < 772; i++) data[i] = 0x0;
         }
 
-        public ushort GetSeqNumPanel() { return Common.MAKE_U16(data[2], data[3]); }
+        public ushort GetSeqNumPanel() { return Common.MAKE_U16(data[STR_SEQ_INDEX_PANEL], data[STR_SEQ_INDEX_PANEL + 1]); }
 
         public string GetMicroHex() { return sync.ToString("X"); }
         public string GetCMDHex() { return cmd.ToString("X"); }
@@ -773,7 +773,7 @@ namespace NordaLia
         public enumSamplingRate ReturnPreviousRate() { return prev_normal_rate; }
         public enumSamplingRate ReturnStartsSamplingRate() { return starts_sampling_rate; }
         public int ReturnSecsPerLong() { return secs_per_long; }
-        public double ReturnSecsPerStartSamp() { return (int)starts_sampling_rate / 6000.0; }
+        public double ReturnSecsPerStartSamp() { return (int)starts_sampling_rate / (double)Common.FULL_RATE; }
         public ENUM_SYNC_TYPE ReturnSyncType() { return sync_type; }
 
         public void SetConfig(ushort sync_speed, int first_starts_page, int last_starts_page,

@@ -14,7 +14,7 @@ namespace NordaLia
 
         public clsFlashPage(DATASET_TYPE type)
         {
-            page_data = new byte[1056];
+            page_data = new byte[Common.PAGE_BYTES];
             SetType(type); //data structure used depends on type
             for (int i = 0; i < data_pts.Length; i++)
             {
@@ -28,9 +28,9 @@ namespace NordaLia
             int i;
             byte[] time= new byte[4];
             //copy all the data
-            for (i = 0; i < 1056; i++)
+            for (i = 0; i < Common.PAGE_BYTES; i++)
             {
-                page_data[i] = data[i + 2];
+                page_data[i] = data[i + Common.PAK_PAGE_DATA_OFFSET];
             }
             //put it in the right structs
             if (type == DATASET_TYPE.START)
@@ -39,9 +39,9 @@ namespace NordaLia
                 {
                     //the first two structs have PD and PU time
                     if ((i == 0 || i == 1) && first_page == true)
-                        data_pts[i].SetPtTime(page_data, i * 4);
+                        data_pts[i].SetPtTime(page_data, i * Common.BYTES_PER_SAMPLE);
                     else
-                        data_pts[i].SetPtData(page_data, i * 4);
+                        data_pts[i].SetPtData(page_data, i * Common.BYTES_PER_SAMPLE);
                 }
             }
             else if (type == DATASET_TYPE.AVERAGE)
@@ -60,7 +60,7 @@ namespace NordaLia
             {
                 if (first_page)
                 {
-                    result = result + data_type.ToString() + ", ,VM,VO,IM,IO,IMax\r\n" + Common.syncrite.config.ReturnStartsSamplingRate().ToString() + ", ," +Math.Round((double)(-Common.VOLT_MULTIPLIER/0.4914629f),4).ToString(Common.CultureFormat) +","+ Math.Round(((-Common.VOLT_OFFSET - 2.5) * 0.4914628863334656) - 2.5,4).ToString(Common.CultureFormat) + "," + Math.Round((double)Common.CURRENT_MULTIPLIER, 4).ToString(Common.CultureFormat) + "," + Math.Round((double)Common.CURRENT_OFFSET, 4).ToString(Common.CultureFormat) + "," + Common.syncrite.config.GetMaxCurrent().ToString(Common.CultureFormat) + 
+                    result = result + data_type.ToString() + ", ,VM,VO,IM,IO,IMax\r\n" + Common.syncrite.config.ReturnStartsSamplingRate().ToString() + ", ," +Math.Round((double)(-Common.VOLT_MULTIPLIER/Common.K),4).ToString(Common.CultureFormat) +","+ Math.Round(((-Common.VOLT_OFFSET - 2.5) * Common.K) - 2.5,4).ToString(Common.CultureFormat) + "," + Math.Round((double)Common.CURRENT_MULTIPLIER, 4).ToString(Common.CultureFormat) + "," + Math.Round((double)Common.CURRENT_OFFSET, 4).ToString(Common.CultureFormat) + "," + Common.syncrite.config.GetMaxCurrent().ToString(Common.CultureFormat) + 
                         "\r\nPrev. PD," + data_pts[0].time.ToString(Common.CultureFormat) + "\r\nPU," + data_pts[1].time.ToString(Common.CultureFormat)
                         + "\r\nRaw,Voltage,Current,SYNC,MYST,ALT,GATE,D-C,A-C,FDR\r\n";
                 }

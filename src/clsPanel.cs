@@ -278,8 +278,8 @@ namespace NordaLia
                     "\r\nWarning: " + MaskToString(warnMask) +
                     "\r\nnumber of repeaters: " + (numRepeaters / 100).ToString() +
                     "\r\nTemp. Hysteresis: " + hysteresis.ToString() +
-                     "\r\nVoltage Multiplier: " + (-Common.VOLT_MULTIPLIER / 0.4914629f).ToString("0.####") +
-                    "\r\nVoltage Offset: " + (((-Common.VOLT_OFFSET - 2.5f) * 0.4914629f) - 2.5f).ToString("0.####") +
+                     "\r\nVoltage Multiplier: " + (-Common.VOLT_MULTIPLIER / Common.K).ToString("0.####") +
+                    "\r\nVoltage Offset: " + (((-Common.VOLT_OFFSET - 2.5f) * Common.K) - 2.5f).ToString("0.####") +
                     "\r\nCurrent Multiplier: " + Common.CURRENT_MULTIPLIER.ToString("0.####") +
                     "\r\nCurrent Offset: " + Common.CURRENT_OFFSET.ToString("0.####") +
                     "\r\nExc STD: " + ((float)this.excSTD / 512.0).ToString());

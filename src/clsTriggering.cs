@@ -435,7 +435,7 @@ namespace NordaLia
             StopTriggerTimer();
             if (trig_state != TRIG_STATE.TRIGGERED) return;   // stopped or changed since: the capture is dropped, as the packets drop it
 
-            clsDataPoint pt = new clsDataPoint(new byte[5], 0);
+            clsDataPoint pt = new clsDataPoint(new byte[Common.BYTES_PER_STREAMING_SAMPLE], 0);
 
             while (rem_pts > 0)
             {

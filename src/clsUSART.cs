@@ -224,10 +224,10 @@ namespace NordaLia
 
         private void handleReceivedBytes()
         {
-            if (((temp[0] == 0x12) && (temp[1] == 0x7D)))
+            if (((temp[0] == (byte)DEST_BIT.DEST_FAST_PC) && (temp[1] == (byte)CMD.PANEL_GET_SR_DATA)))
             {
                 rx_pkt.ProcessStreamingData(temp);
-                for (int cnt = 4 + clsPacket.STR_SAMPLES * Common.BYTES_PER_STREAMING_SAMPLE; cnt < bytes_read; cnt++)
+                for (int cnt = clsPacket.STR_DATA_OVERHEAD_PANEL + clsPacket.STR_SAMPLES * Common.BYTES_PER_STREAMING_SAMPLE; cnt < bytes_read; cnt++)
                     rx_pkt.RunPktRxStateMachine(temp[cnt]);   // a reply read along with the stream packet
             }
             else if(Common.mode == PROGRAM_STATE.PASSING)
