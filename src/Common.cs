@@ -110,7 +110,7 @@ namespace NordaLia
         }
         public static Int32 MAKE_32(byte first, byte second, byte third, byte fourth)
         {
-            return (Int32)((first << 24) | (second << 16) | (third << 8) | (fourth));
+            return (first << 24) | (second << 16) | (third << 8) | (fourth);
 
         }
         public static Int64 MAKE_40(byte first, byte second, byte third, byte fourth, byte fifth)
@@ -120,7 +120,7 @@ namespace NordaLia
         }
         public static Int32 MAKE_S32(byte first, byte second, byte third, byte fourth)
         {
-            return (Int32)((first << 24) | (second << 16) | (third << 8) | (fourth));
+            return (first << 24) | (second << 16) | (third << 8) | (fourth);
 
         }
         public static UInt32 MAKE_U32(byte first, byte second, byte third, byte fourth)
@@ -307,7 +307,7 @@ namespace NordaLia
                     if (counter == 1)
                     {
                         Program.this_form.timer.Stop();
-                        syncrite.setMainFWVersion(Convert.ToDouble(pak.data[0] + ((Convert.ToDouble(pak.data[1]))) / 100));
+                        syncrite.setMainFWVersion(pak.data[0] + Convert.ToDouble(pak.data[1]) / 100);
                         displayDeviceMainFW();
                         syncrite.requestWLFWVersion();
                     }
@@ -316,7 +316,7 @@ namespace NordaLia
                     if (counter == 1)
                     {
                         Program.this_form.timer.Stop();
-                        syncrite.setWLFWVersion(Convert.ToDouble(pak.data[0] + ((Convert.ToDouble(pak.data[1]))) / 100));
+                        syncrite.setWLFWVersion(pak.data[0] + Convert.ToDouble(pak.data[1]) / 100);
                         displayDeviceWLFW();
                         syncrite.requestMyBTAddress();
                     }
@@ -1197,13 +1197,13 @@ namespace NordaLia
                     break;
                 case CMD.SYNC_SEND_FW_VER:
                     Program.this_form.timer.Stop();
-                    syncrite.setMainFWVersion(Convert.ToDouble(pak.data[0] + ((Convert.ToDouble(pak.data[1]))) / 100));
+                    syncrite.setMainFWVersion(pak.data[0] + Convert.ToDouble(pak.data[1]) / 100);
                     displayDeviceMainFW();
                     syncrite.requestWLFWVersion();
                     break;
                 case CMD.WL_SEND_FW_VER:
                     Program.this_form.timer.Stop();
-                    syncrite.setWLFWVersion(Convert.ToDouble(pak.data[0] + ((Convert.ToDouble(pak.data[1]))) / 100));
+                    syncrite.setWLFWVersion(pak.data[0] + Convert.ToDouble(pak.data[1]) / 100);
                     displayDeviceWLFW();
                     syncrite.GetWLModFW();
                     break;
@@ -1558,7 +1558,7 @@ namespace NordaLia
                 Program.this_form.lblLongPages.Text = syncrite.flash.TotalLongPages().ToString();
                 Program.this_form.lblNumStarts.Text = syncrite.flash.NumStarts().ToString();
                 Program.this_form.lblSyncType.Text = syncrite.config.ReturnSyncType().ToString();
-                Program.this_form.lblLongSecs.Text = ((double)syncrite.config.ReturnSecsPerLong() * LONG_TIMEBASE).ToString() + " second(s)";
+                Program.this_form.lblLongSecs.Text = (syncrite.config.ReturnSecsPerLong() * LONG_TIMEBASE).ToString() + " second(s)";
                 Program.this_form.lblStartsSamplingRate.Text = syncrite.config.ReturnStartsSamplingRate().ToString();
                 Program.this_form.lblStartsTime.Text = CalcStartTime(syncrite.config.ReturnStartsSamplingRate(), syncrite.flash.PagesPerStart()).ToString("F2") + " second(s)";
                 Program.this_form.lblMaxSenseCurr.Text = syncrite.config.GetMaxCurrent().ToString();
@@ -1662,15 +1662,15 @@ namespace NordaLia
             Program.this_form.lblDispRate.Text = Program.this_form.cmbbxDRateIndex.SelectedItem.ToString();
 
             // display Lock Time
-            Program.this_form.lblLockTime.Text = ((double)panel.getLockTime() / double.Parse(Program.this_form.cmbbxDRateIndex.SelectedItem.ToString())).ToString();
-            Program.this_form.lblRelayTime.Text = ((double)panel.getRelayMaxCount() / double.Parse(Program.this_form.lblDispRate.Text)).ToString();
+            Program.this_form.lblLockTime.Text = (panel.getLockTime() / double.Parse(Program.this_form.cmbbxDRateIndex.SelectedItem.ToString())).ToString();
+            Program.this_form.lblRelayTime.Text = (panel.getRelayMaxCount() / double.Parse(Program.this_form.lblDispRate.Text)).ToString();
             Program.this_form.setGenPanelSettings(panel.getGenSettings());
             Program.this_form.getRelaySettings(panel.getRelayMasks());
             Program.this_form.setRField(Math.Round(panel.getR25I() + ((double)panel.getR25D()) / 10000, 4));
 
             Program.this_form.lblPanelBTRevNumber.Text = panel.getPanelBTRev().ToString();
             Program.this_form.lblPanelRevNumber.Text = panel.getPanelRev().ToString();
-            Program.this_form.lblexcStd.Text = ((double)panel.getExcSTD() / 512.0).ToString();
+            Program.this_form.lblexcStd.Text = (panel.getExcSTD() / 512.0).ToString();
         }
         public static void displayDeviceConfig()
         {
@@ -1678,7 +1678,7 @@ namespace NordaLia
             Program.this_form.lblSyncSpeed.Text = syncrite.config.ReturnSyncSpeed().ToString();
             Program.this_form.lblSlipTime.Text = syncrite.config.ReturnSlipTime().ToString();
             Program.this_form.lblStartsSamplingRate.Text = syncrite.config.ReturnStartsSamplingRate().ToString();
-            Program.this_form.lblLongSecs.Text = ((double)syncrite.config.ReturnSecsPerLong() * LONG_TIMEBASE).ToString() + " second(s)";
+            Program.this_form.lblLongSecs.Text = (syncrite.config.ReturnSecsPerLong() * LONG_TIMEBASE).ToString() + " second(s)";
             Program.this_form.lblSyncType.Text = syncrite.config.ReturnSyncType().ToString();
             Program.this_form.lblStartsPages.Text = syncrite.flash.TotalStartPages().ToString();
             Program.this_form.lblLongPages.Text = syncrite.flash.TotalLongPages().ToString();
@@ -1727,7 +1727,7 @@ namespace NordaLia
             if (last_start > -1 && last_start < syncrite.flash.num_starts)
             {
                 int prev_selected_index = Program.this_form.lstboxStarts.SelectedIndex;
-                StarCurrentIndex(Program.this_form.lstboxStarts, last_start, (int)syncrite.flash.starts_first_page);
+                StarCurrentIndex(Program.this_form.lstboxStarts, last_start, syncrite.flash.starts_first_page);
                 Program.this_form.lblCurrStartSection.Text = syncrite.counters.getLastStart().ToString();
                 if (prev_selected_index == -1)
                 {
@@ -1744,7 +1744,7 @@ namespace NordaLia
             int last_long = syncrite.counters.getLastLong() - syncrite.flash.longs_first_page;
             if (last_long > -1 && last_long < Program.this_form.lstboxLongs.Items.Count)
             {
-                StarCurrentIndex(Program.this_form.lstboxLongs, last_long, (int)syncrite.flash.longs_first_page);
+                StarCurrentIndex(Program.this_form.lstboxLongs, last_long, syncrite.flash.longs_first_page);
                 Program.this_form.lblCurrLongSection.Text = syncrite.counters.getLastLong().ToString();
                 if (Program.this_form.lstboxLongs.SelectedIndices.Count <= 0)
                 {
@@ -1874,12 +1874,12 @@ namespace NordaLia
         public static DateTime toDateTimeWithOffset(int t)
         {
             DateTime DT;
-            int year = (Byte)(t >> 26 & 63) + 2000;
-            int month = (Byte)(t >> 22 & 15);
-            int day = (Byte)(t >> 17 & 31);
-            int hour = (Byte) (t >> 12 & 31);
-            int min = (Byte)(t >> 6 & 63);
-            int sec = (Byte)(t & 63);
+            int year = (t >> 26 & 63) + 2000;
+            int month = (t >> 22 & 15);
+            int day = (t >> 17 & 31);
+            int hour = (t >> 12 & 31);
+            int min = (t >> 6 & 63);
+            int sec = (t & 63);
 
             if (month == 0)
             {
@@ -1913,12 +1913,12 @@ namespace NordaLia
         public static DateTime toDateTimeNoOffset(int t)
         {
             DateTime DT;
-            int year = (Byte)(t >> 26 & 63) + 2000;
-            int month = (Byte)(t >> 22 & 15);
-            int day = (Byte)(t >> 17 & 31);
-            int hour = (Byte)(t >> 12 & 31);
-            int min = (Byte)(t >> 6 & 63);
-            int sec = (Byte)(t & 63);
+            int year = (t >> 26 & 63) + 2000;
+            int month = (t >> 22 & 15);
+            int day = (t >> 17 & 31);
+            int hour = (t >> 12 & 31);
+            int min = (t >> 6 & 63);
+            int sec = (t & 63);
 
             if (month == 0)
             {

@@ -614,7 +614,7 @@ namespace NordaLia
         {
             clsPacket pkt = new clsPacket(CMD.PC_SET_MAX_WL_RATE);
             pkt.SetMicro(DEST_BIT.DEST_WL);
-            pkt.data[0] = (byte)(int)rate;
+            pkt.data[0] = (byte)rate;
             Common.SendPacket(pkt);
         }
 

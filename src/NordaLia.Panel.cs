@@ -390,7 +390,7 @@ namespace NordaLia
                 double setI;
                 for (int i = 4; i < pakArray[0].GetLen(); i += 2)
                 {
-                    setI = minI + (((double)iRange) / 1024) * iIndex;
+                    setI = minI + (iRange / 1024) * iIndex;
                     intPart = (ushort)Math.Round(259.5 / (userInput * setI) * Math.Pow(2, 10));
                     iIndex++;
                     pakArray[0].data[i] = Common.GET_LSB_16(intPart);
@@ -402,7 +402,7 @@ namespace NordaLia
                     pakArray[i].data[0] = (byte)i;
                     for (int j = 1 /* first index is which packet we are on*/ ; j < pakArray[i].GetLen(); j += 2)
                     {
-                        setI = minI + (((double)iRange) / 1024) * iIndex;
+                        setI = minI + (iRange / 1024) * iIndex;
                         intPart = (ushort)Math.Round(259.5 / (userInput * setI) * Math.Pow(2, 10));
                         iIndex++;
                         pakArray[i].data[j] = Common.GET_LSB_16(intPart);

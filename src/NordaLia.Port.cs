@@ -147,10 +147,10 @@ namespace NordaLia
                 trig_writer = new StreamWriter(nextFileName);
                 GetNextTrigFilename();
                 trig_writer.Write(DATASET_TYPE.STREAM.ToString() + ", ,VM,VO,IM,IO,IMax\r\n" + rate.ToString() + "," + time.ToString() +
-                                                                             "," + Math.Round((double)(-Common.VOLT_MULTIPLIER / .4914629757f), 4).ToString(Common.CultureFormat)
+                                                                             "," + Math.Round(-Common.VOLT_MULTIPLIER / .4914629757f, 4).ToString(Common.CultureFormat)
                                                                              + "," + Math.Round(((-Common.VOLT_OFFSET - 2.5) * Common.K - 2.5), 4).ToString(Common.CultureFormat)
-                                                                             + "," + Math.Round((double)Common.CURRENT_MULTIPLIER, 4).ToString(Common.CultureFormat)
-                                                                             + "," + Math.Round((double)Common.CURRENT_OFFSET, 4).ToString(Common.CultureFormat)
+                                                                             + "," + Math.Round(Common.CURRENT_MULTIPLIER, 4).ToString(Common.CultureFormat)
+                                                                             + "," + Math.Round(Common.CURRENT_OFFSET, 4).ToString(Common.CultureFormat)
                                                                              + "," + Common.syncrite.config.GetMaxCurrent().ToString(Common.CultureFormat)
                                                                              + "\r\nRaw,Voltage,Current,SYNC,DATA GOOD,MYST,ALT,GATE,D-C,A-C,FDR\r\n");
             }
@@ -225,7 +225,7 @@ namespace NordaLia
         }
         private double IndexToStartsSeconds(int index)
         {
-            return Math.Round((double)index * Common.syncrite.config.ReturnSecsPerStartSamp(), 6);
+            return Math.Round(index * Common.syncrite.config.ReturnSecsPerStartSamp(), 6);
         }
 
         /// <summary>
@@ -623,7 +623,7 @@ namespace NordaLia
                 }
             }
             startsToSave = int.Parse(txtbxStartsPages.Text) / int.Parse(cmbbxStarts.SelectedItem.ToString());
-            avgsExtractTime = ((double)i * 15 / 60) * (double)Common.PTS_PER_AVG_PAGE / 60.0;
+            avgsExtractTime = ((double)i * 15 / 60) * Common.PTS_PER_AVG_PAGE / 60.0;
 
             lblEstAvgSaveTime.Text = avgsExtractTime.ToString("F2");
             lblEstAvgOverwriteTime.Text = (((int.Parse(txtbxLongPages.Text) * avgsExtractTime) / 60.0)).ToString("F2");
@@ -719,10 +719,10 @@ namespace NordaLia
 
                     avg_data = DATASET_TYPE.AVERAGE.ToString() + ", ,VM,VO,IM,IO,IMax\r\nAvg. Data Time Period: " + (Common.syncrite.config.ReturnSecsPerLong() * Common.LONG_TIMEBASE).ToString(Common.CultureFormat) +
                                                                         ",Rfield @ 25C: " + RField.ToString(Common.CultureFormat) +
-                                                                        "," + Math.Round((double)(-Common.VOLT_MULTIPLIER / .4914629757f), 4).ToString(Common.CultureFormat) +
+                                                                        "," + Math.Round(-Common.VOLT_MULTIPLIER / .4914629757f, 4).ToString(Common.CultureFormat) +
                                                                         "," + Math.Round(((-Common.VOLT_OFFSET - 2.5) * Common.K - 2.5), 4).ToString(Common.CultureFormat) +
-                                                                        "," + Math.Round((double)Common.CURRENT_MULTIPLIER, 4).ToString(Common.CultureFormat) +
-                                                                        "," + Math.Round((double)Common.CURRENT_OFFSET, 4).ToString(Common.CultureFormat) +
+                                                                        "," + Math.Round(Common.CURRENT_MULTIPLIER, 4).ToString(Common.CultureFormat) +
+                                                                        "," + Math.Round(Common.CURRENT_OFFSET, 4).ToString(Common.CultureFormat) +
                                                                         "," + Common.syncrite.config.GetMaxCurrent().ToString(Common.CultureFormat) +
                                                                         "\r\nRaw Time,Raw,Voltage,Current,Temp Est,SYNC,MYST,ALT,GATE,D-C,A-C,FDR\r\n";
                     sw.Write(avg_data);
@@ -795,7 +795,7 @@ namespace NordaLia
                     {
                         foreach (string s in SerialPort.GetPortNames())
                         {
-                            usart.OpenPort(s.ToString(), Common.USB_BAUDRATE);
+                            usart.OpenPort(s, Common.USB_BAUDRATE);
                             if (usart.IsPortOpen())
                             {
                                 btnOpenPort.Text = "Close Port";

@@ -803,7 +803,7 @@ namespace NordaLia
             data[6] = Common.GET_MSB_16((ushort)Common.syncrite.flash.longs_first_page); data[7] = Common.GET_LSB_16((ushort)Common.syncrite.flash.longs_first_page);
             data[8] = Common.GET_MSB_16((ushort)Common.syncrite.flash.longs_last_page); data[9] = Common.GET_LSB_16((ushort)Common.syncrite.flash.longs_last_page);
             data[10] = Common.GET_MSB_16((ushort)Common.syncrite.flash.num_starts); data[11] = Common.GET_LSB_16((ushort)Common.syncrite.flash.num_starts);
-            data[12] = Common.GET_MSB_16((ushort)max_current); data[13] = Common.GET_LSB_16((ushort)max_current);
+            data[12] = Common.GET_MSB_16(max_current); data[13] = Common.GET_LSB_16(max_current);
             data[14] = Common.GET_MSB_16((ushort)starts_sampling_rate); data[15] = Common.GET_LSB_16((ushort)starts_sampling_rate);
             data[16] = Common.GET_MSB_16(secs_per_long); data[17] = Common.GET_LSB_16(secs_per_long);
             data[18] = Common.GET_MSB_16((ushort)sync_type); data[19] = Common.GET_LSB_16((ushort)sync_type);

@@ -51,7 +51,7 @@ namespace NordaLia
         void SetCounts(int volt_count, int current_count, byte flags)
         {
             raw = ((uint)volt_count << 20) | (((uint)current_count & 0xFFF) << 8) | flags;
-            voltage = ((double)volt_count * ADC_VOLTS / ADC_COUNTS + Common.VOLT_OFFSET) * Common.VOLT_MULTIPLIER * VOLT_SCALE;
+            voltage = (volt_count * ADC_VOLTS / ADC_COUNTS + Common.VOLT_OFFSET) * Common.VOLT_MULTIPLIER * VOLT_SCALE;
             current = Common.CURRENT_MULTIPLIER * (current_count * Common.CURRENT_SENSOR_MULTIPLIER / CURRENT_COUNTS + Common.CURRENT_OFFSET);
             temp_est = (voltage * 259.5 / (current * Program.this_form.RField)) - 234.5;
             SetFlags(flags);

@@ -60,7 +60,7 @@ namespace NordaLia
             {
                 if (first_page)
                 {
-                    result = result + data_type.ToString() + ", ,VM,VO,IM,IO,IMax\r\n" + Common.syncrite.config.ReturnStartsSamplingRate().ToString() + ", ," +Math.Round((double)(-Common.VOLT_MULTIPLIER/Common.K),4).ToString(Common.CultureFormat) +","+ Math.Round(((-Common.VOLT_OFFSET - 2.5) * Common.K) - 2.5,4).ToString(Common.CultureFormat) + "," + Math.Round((double)Common.CURRENT_MULTIPLIER, 4).ToString(Common.CultureFormat) + "," + Math.Round((double)Common.CURRENT_OFFSET, 4).ToString(Common.CultureFormat) + "," + Common.syncrite.config.GetMaxCurrent().ToString(Common.CultureFormat) + 
+                    result = result + data_type.ToString() + ", ,VM,VO,IM,IO,IMax\r\n" + Common.syncrite.config.ReturnStartsSamplingRate().ToString() + ", ," +Math.Round(-Common.VOLT_MULTIPLIER/Common.K,4).ToString(Common.CultureFormat) +","+ Math.Round(((-Common.VOLT_OFFSET - 2.5) * Common.K) - 2.5,4).ToString(Common.CultureFormat) + "," + Math.Round(Common.CURRENT_MULTIPLIER, 4).ToString(Common.CultureFormat) + "," + Math.Round(Common.CURRENT_OFFSET, 4).ToString(Common.CultureFormat) + "," + Common.syncrite.config.GetMaxCurrent().ToString(Common.CultureFormat) + 
                         "\r\nPrev. PD," + data_pts[0].time.ToString(Common.CultureFormat) + "\r\nPU," + data_pts[1].time.ToString(Common.CultureFormat)
                         + "\r\nRaw,Voltage,Current,SYNC,MYST,ALT,GATE,D-C,A-C,FDR\r\n";
                 }

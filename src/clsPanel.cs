@@ -143,11 +143,11 @@ namespace NordaLia
         }
         public double getVWarning()
         {
-            return (double)vWarning / 16.0;
+            return vWarning / 16.0;
         }
         public double getIWarning()
         {
-            return (double)iWarning / 16.0;
+            return iWarning / 16.0;
         }
         public double getTHWarning()
         {
@@ -221,11 +221,11 @@ namespace NordaLia
         }
         public double getPanelBTRev()
         {
-            return (double)btMajRev + ((double)btMinRev / 100.0);
+            return btMajRev + (btMinRev / 100.0);
         }
         public double getPanelRev()
         {
-            return (double)panelMajRev + ((double)panelMinRev / 100.0);
+            return panelMajRev + (panelMinRev / 100.0);
         }
 
         public bool didPanelRespond()
@@ -254,13 +254,13 @@ namespace NordaLia
             if (n > MAX_REPEATERS)
                 n = MAX_REPEATERS;
             this.numRepeaters = n;
-            Program.this_form.timer.Interval = 350.0 + ((double)this.numRepeaters * (double)1.5);
+            Program.this_form.timer.Interval = 350.0 + (this.numRepeaters * 1.5);
         }
 
         public override string ToString()
         {
             int displayRate;
-            bool wasindexFound = display_rates.TryGetValue((int)dRateIndex, out displayRate);
+            bool wasindexFound = display_rates.TryGetValue(dRateIndex, out displayRate);
 
             return ("panel address: " + address +
                     "\r\nRField @ 25C: " + Math.Round((R25I + R25D / 10000.0), 4).ToString() +
@@ -269,8 +269,8 @@ namespace NordaLia
                     "\r\nVoltage Warning: " + (vWarning / 16.0).ToString() +
                     "\r\nTemp. Warning: " + ((tHWarning + tLWarning) / 4.0).ToString() +
                     "\r\nDisplay Rate (Hz): " + displayRate.ToString() +
-                    "\r\nLock time (sec): " + ((double)lockTime / (double)displayRate).ToString() +
-                    "\r\nRelay Switch Time (sec): " + ((double)relayMaxCount / (double)displayRate).ToString() +
+                    "\r\nLock time (sec): " + ((double)lockTime / displayRate).ToString() +
+                    "\r\nRelay Switch Time (sec): " + ((double)relayMaxCount / displayRate).ToString() +
                     "\r\nPanel Output Range: " + OutputRangeToString() +
                     "\r\nRelay 1: " + MaskToString(r1Mask, true, genSettings, POLARITY_1_MASK) +
                     "\r\nRelay 2: " + MaskToString(r2Mask, true, genSettings, POLARITY_2_MASK) +
@@ -282,7 +282,7 @@ namespace NordaLia
                     "\r\nVoltage Offset: " + (((-Common.VOLT_OFFSET - 2.5f) * Common.K) - 2.5f).ToString("0.####") +
                     "\r\nCurrent Multiplier: " + Common.CURRENT_MULTIPLIER.ToString("0.####") +
                     "\r\nCurrent Offset: " + Common.CURRENT_OFFSET.ToString("0.####") +
-                    "\r\nExc STD: " + ((float)this.excSTD / 512.0).ToString());
+                    "\r\nExc STD: " + (this.excSTD / 512.0).ToString());
         }
 
         private static string MaskToString(byte mask, bool relay = false, byte polarity = 0, byte pol_cmp = 0)

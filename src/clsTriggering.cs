@@ -458,9 +458,9 @@ namespace NordaLia
             enumSamplingRate rate = Common.syncrite.config.ReturnSamplingRate();
 
             if (rate != enumSamplingRate.RATE_STOPPED)
-                triggerTimer.Interval = (double)numPoints / (4.8 / (int)rate);
+                triggerTimer.Interval = numPoints / (4.8 / (int)rate);
             else
-                triggerTimer.Interval = (double)numPoints / 4.8;
+                triggerTimer.Interval = numPoints / 4.8;
         }
 
         private void StartTriggerTimer()
