@@ -1593,7 +1593,7 @@ namespace NordaLia
                     AutoScrollListBox(Program.this_form.lstboxLongs, -1);  
                 }
                 
-                double avg_long = (syncrite.config.ReturnSecsPerLong() * LONG_TIMEBASE) * (PTS_PER_AVG_PAGE / 60.0); ;
+                double avg_long = (syncrite.config.ReturnSecsPerLong() * LONG_TIMEBASE) * (PTS_PER_AVG_PAGE / 60.0);
                 Program.this_form.lblAvgSaveTime.Text = avg_long.ToString("F2") + " minute(s)";
                 Program.this_form.lblAvgOverwriteTime.Text = ((avg_long * syncrite.flash.TotalLongPages()) / 60.0).ToString("F2") + " hours(s)";
                 Program.this_form.lblDeviceTotHours.Text = syncrite.counters.getTotalHours().ToString();
@@ -1716,7 +1716,7 @@ namespace NordaLia
             {
                 AutoScrollListBox(Program.this_form.lstboxLongs, -1);
             }
-            double avg_long = (syncrite.config.ReturnSecsPerLong() * LONG_TIMEBASE) * (PTS_PER_AVG_PAGE / 60.0); ;
+            double avg_long = (syncrite.config.ReturnSecsPerLong() * LONG_TIMEBASE) * (PTS_PER_AVG_PAGE / 60.0);
             Program.this_form.lblAvgSaveTime.Text = avg_long.ToString("F2") + " minute(s)";
             Program.this_form.lblAvgOverwriteTime.Text = ((avg_long * syncrite.flash.TotalLongPages()) / 60.0).ToString("F2") + " hour(s)";
 
@@ -1833,8 +1833,7 @@ namespace NordaLia
         }
         public static double CalcStartTime(enumSamplingRate rate, int num_pages)
         {
-            double dTime = CalcStartPeriod(rate) * num_pages * PTS_PER_PAGE;
-            return dTime;
+            return CalcStartPeriod(rate) * num_pages * PTS_PER_PAGE;
         }
         public static void SendPacket(clsPacket pkt)
         {

@@ -257,7 +257,7 @@ namespace NordaLia
         {
             if (c.InvokeRequired) {
                 Common.SetControlTextCallback threadsafetext = new Common.SetControlTextCallback(SetText);
-                IAsyncResult result = this.BeginInvoke(threadsafetext, new object[] { c, s });
+                this.BeginInvoke(threadsafetext, new object[] { c, s });
                 return;
             }
             else {
@@ -274,7 +274,7 @@ namespace NordaLia
         {
             if (c.InvokeRequired) {
                 Common.SetStatusTextCallback threadsafetext = new Common.SetStatusTextCallback(SetText);
-                IAsyncResult result = this.BeginInvoke(threadsafetext, new object[] { c, l, s });
+                this.BeginInvoke(threadsafetext, new object[] { c, l, s });
                 return;
             }
             else {
@@ -512,7 +512,7 @@ namespace NordaLia
             PlotReset(chart);
             trig.FileOpenNew();
             PlotStart_Stream();
-            clsDataPoint point = new clsDataPoint();
+            clsDataPoint point;
             for (int i = 0; i < ringbuf.Count; i++)
             {
                 point = ringbuf[i];

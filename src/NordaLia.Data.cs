@@ -122,7 +122,7 @@ namespace NordaLia
             //Each cell of the array is comma deliniated
             //The index of the array is the line number
             List<string[]> log;
-            int pts_in_parse, pts_in_page;
+            int pts_in_parse;
             enumSamplingRate read_rate = enumSamplingRate.RATE_6000_sps;
             int range;
             OpenFileDialog dlg = new OpenFileDialog();
@@ -631,8 +631,6 @@ namespace NordaLia
 
         private void tabControl_Selected(object sender, TabControlEventArgs e)
         {
-            clsUSART usb = Common.GetUSB_USART();
-
             if (tabControl.SelectedTab == tabPageStreaming)
             {
                 radbtnStreamSingleY.Checked = true;
@@ -883,9 +881,8 @@ namespace NordaLia
         {
             
             clsPacket pkt = new clsPacket(CMD.PANEL_DISPLAY_CHANGE);
-            string conText;
             int contrast, lightdata = 0;
-            conText = lblContrast.Text = trackbarContrast.Value.ToString();
+            lblContrast.Text = trackbarContrast.Value.ToString();
             contrast = trackbarContrast.Value;
             if (checkboxPanelLight.Checked) lightdata = 1;
             pkt.data[0] = (byte)contrast;
@@ -958,7 +955,6 @@ namespace NordaLia
         }
         private void PanelFactoryReset()
         {
-            clsUSART usb = Common.GetUSB_USART();
             clsPacket pkt = new clsPacket(CMD.PANEL_RESET);
             Common.SendPacketNoTimer(pkt);
             MessageBox.Show("Program will now close.", "Port Disposed");

@@ -20,7 +20,6 @@ namespace NordaLia
 
             double[] div = new double[6] { 6000, 3000, 2000, 1500, 1000, 750 };
             uint[] vals = new uint[6];
-            double[] vals_front = new double[6];
 
             for (int i = 0; i < 6; i++)
             {
@@ -335,9 +334,6 @@ namespace NordaLia
             byte wholePart;
             double userInput;
 
-            string[] splitted = new string[2];
-            int[] splittedInt = new int[3];
-
             ushort intPart = 0;
 
             pakArray[0] = new clsPacket(CMD.PANEL_SET_R25);
@@ -473,7 +469,6 @@ namespace NordaLia
 
         private void btnProcessData_Click(object sender, EventArgs e)
         {
-            clsPacket pak = new clsPacket(CMD.PANEL_SET_STREAMING);
             if (!panelStreamingData)
             {
                 PanelSendData();

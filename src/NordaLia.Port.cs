@@ -252,7 +252,7 @@ namespace NordaLia
                 if (txtbxLog.InvokeRequired)
                 {
                     Common.SetLogCallback d = new Common.SetLogCallback(SetLogText);
-                    IAsyncResult ar = this.BeginInvoke(d, new object[] { err });
+                    this.BeginInvoke(d, new object[] { err });
                 }
                 else
                 {
@@ -278,7 +278,7 @@ namespace NordaLia
             if (txtbxLog.InvokeRequired)
             {
                 Common.SetLogCallback d = new Common.SetLogCallback(SetLogText);
-                IAsyncResult ar = this.BeginInvoke(d, new object[] { message });
+                this.BeginInvoke(d, new object[] { message });
             }
             else
             {
@@ -603,7 +603,6 @@ namespace NordaLia
         {
             int i = 0, startsToSave;
             enumSamplingRate rate = enumSamplingRate.RATE_6000_sps;
-            int samplesPerPage;
             double avgsExtractTime;
 
             foreach (enumSamplingRate ratee in cmbbxSamplingRate.Items)
@@ -705,7 +704,7 @@ namespace NordaLia
             int counter = 0;
             foreach (Object obj in lstboxLongs.SelectedItems)
             {
-                sections[counter++] = int.Parse(Regex.Match(obj.ToString(), @"\d+").Value); ;
+                sections[counter++] = int.Parse(Regex.Match(obj.ToString(), @"\d+").Value);
             }
 
 

@@ -28,8 +28,7 @@ namespace NordaLia
 
         private int FindStartFromPage(int page)
         {
-            int start_num = page / PagesPerStart();
-            return start_num;
+            return page / PagesPerStart();
         }
         public int FirstStartPage(int which)
         {

@@ -26,7 +26,6 @@ namespace NordaLia
         {
             this.first_page = first_page;
             int i;
-            byte[] time= new byte[4];
             //copy all the data
             for (i = 0; i < Common.PAGE_BYTES; i++)
             {

@@ -260,7 +260,7 @@ namespace NordaLia
         public override string ToString()
         {
             int displayRate;
-            bool wasindexFound = display_rates.TryGetValue(dRateIndex, out displayRate);
+            display_rates.TryGetValue(dRateIndex, out displayRate);
 
             return ("panel address: " + address +
                     "\r\nRField @ 25C: " + Math.Round((R25I + R25D / 10000.0), 4).ToString() +

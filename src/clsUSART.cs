@@ -25,7 +25,7 @@ namespace NordaLia
             port.DataReceived += new SerialDataReceivedEventHandler(port_DataReceived);
             temp = new byte[MAX_BYTES_PER_PACKET];
         }
-        #endregion;
+        #endregion
 
         public void ReadData(byte[] buf, int offset, int count)
         {
