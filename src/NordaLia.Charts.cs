@@ -292,7 +292,7 @@ namespace NordaLia
             }
         }
 
-        private void radioButton1_CheckedChanged(object sender, EventArgs e)
+        private void radbtnStartsSingleY_CheckedChanged(object sender, EventArgs e)
         {
             ChartStartAxisCheck();
         }
@@ -374,7 +374,7 @@ namespace NordaLia
             chartStart.ChartAreas[CHART_AREA_BOOL].CursorY.Interval = 0;
         }
 
-        private void radioButton3_CheckedChanged(object sender, EventArgs e)
+        private void radbtnStreamSingleY_CheckedChanged(object sender, EventArgs e)
         {
             StreamingAxisCheck();
         }
@@ -406,7 +406,7 @@ namespace NordaLia
             chartStream2.ChartAreas[CHART_AREA_BOOL].CursorY.Interval = 0;
         }
 
-        private void radioButton6_CheckedChanged(object sender, EventArgs e)
+        private void radbtnLongsSingleY_CheckedChanged(object sender, EventArgs e)
         {
             ChartLongAxisCheck();
         }

@@ -449,7 +449,7 @@ namespace NordaLia
             PanelStopData();
         }
 
-        private void btnSetTimeOut_Click(object sender, EventArgs e)
+        private void btnSetNumRepeaters_Click(object sender, EventArgs e)
         {
             if (Common.connected)
             {

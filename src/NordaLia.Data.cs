@@ -63,7 +63,7 @@ namespace NordaLia
             Common.syncrite.requestMaxRate();
         }
 
-        private void btnRefreshStartDataSet_Click(object sender, EventArgs e)
+        private void btnGetStartData_Click(object sender, EventArgs e)
         {
             if (lstboxStarts.SelectedItem == null || lstboxStarts.SelectedItem.ToString() == "") return;
 
@@ -817,7 +817,7 @@ namespace NordaLia
             }
         }
 
-        private void btnPanelGetData_Click(object sender, EventArgs e)
+        private void btnGetPanelConfig_Click(object sender, EventArgs e)
         {
             setPanelGenConfig();
         }

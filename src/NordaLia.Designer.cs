@@ -619,7 +619,7 @@ namespace NordaLia
             this.btnSetNumRepeaters.Name = "btnSetNumRepeaters";
             this.btnSetNumRepeaters.Size = new System.Drawing.Size(130, 23);
             this.btnSetNumRepeaters.Text = "Set Repeaters";
-            this.btnSetNumRepeaters.Click += new System.EventHandler(this.btnSetTimeOut_Click);
+            this.btnSetNumRepeaters.Click += new System.EventHandler(this.btnSetNumRepeaters_Click);
             //
             // groupboxPanelControls
             //
@@ -666,7 +666,7 @@ namespace NordaLia
             this.btnGetPanelConfig.Name = "btnGetPanelConfig";
             this.btnGetPanelConfig.Size = new System.Drawing.Size(145, 23);
             this.btnGetPanelConfig.Text = "Get Panel Config";
-            this.btnGetPanelConfig.Click += new System.EventHandler(this.btnPanelGetData_Click);
+            this.btnGetPanelConfig.Click += new System.EventHandler(this.btnGetPanelConfig_Click);
             //
             // btnSavePanelDisplay
             //
@@ -1604,7 +1604,7 @@ namespace NordaLia
             this.btnGetStartData.Name = "btnGetStartData";
             this.btnGetStartData.Size = new System.Drawing.Size(170, 23);
             this.btnGetStartData.Text = "Get Start Data";
-            this.btnGetStartData.Click += new System.EventHandler(this.btnRefreshStartDataSet_Click);
+            this.btnGetStartData.Click += new System.EventHandler(this.btnGetStartData_Click);
             //
             // btnExportStartToFile
             //
@@ -1759,7 +1759,7 @@ namespace NordaLia
             this.radbtnStartsSingleY.Location = new System.Drawing.Point(10, 18);
             this.radbtnStartsSingleY.Name = "radbtnStartsSingleY";
             this.radbtnStartsSingleY.Text = "Single";
-            this.radbtnStartsSingleY.CheckedChanged += new System.EventHandler(this.radioButton1_CheckedChanged);
+            this.radbtnStartsSingleY.CheckedChanged += new System.EventHandler(this.radbtnStartsSingleY_CheckedChanged);
             //
             // radbtnStartsDoubleY
             //
@@ -1846,7 +1846,7 @@ namespace NordaLia
             this.radbtnLongsSingleY.Location = new System.Drawing.Point(10, 18);
             this.radbtnLongsSingleY.Name = "radbtnLongsSingleY";
             this.radbtnLongsSingleY.Text = "Single";
-            this.radbtnLongsSingleY.CheckedChanged += new System.EventHandler(this.radioButton6_CheckedChanged);
+            this.radbtnLongsSingleY.CheckedChanged += new System.EventHandler(this.radbtnLongsSingleY_CheckedChanged);
             //
             // radbtnLongsDoubleY
             //
@@ -1988,7 +1988,7 @@ namespace NordaLia
             this.radbtnStreamSingleY.Location = new System.Drawing.Point(10, 19);
             this.radbtnStreamSingleY.Name = "radbtnStreamSingleY";
             this.radbtnStreamSingleY.Text = "Single";
-            this.radbtnStreamSingleY.CheckedChanged += new System.EventHandler(this.radioButton3_CheckedChanged);
+            this.radbtnStreamSingleY.CheckedChanged += new System.EventHandler(this.radbtnStreamSingleY_CheckedChanged);
             //
             // redbtnStreamDoubleY
             //
@@ -3246,8 +3246,8 @@ namespace NordaLia
             this.MainMenuStrip = this.menuStrip1;
             this.Name = "NordaLia";
             this.Text = "NordaLia";
-            this.Load += new System.EventHandler(this.Form1_Load);
-            this.Resize += new System.EventHandler(this.Form1_Resize);
+            this.Load += new System.EventHandler(this.NordaLia_Load);
+            this.Resize += new System.EventHandler(this.NordaLia_Resize);
             this.tabPageDebug.ResumeLayout(false);
             this.tabPageDebug.PerformLayout();
             this.tabpageLog.ResumeLayout(false);

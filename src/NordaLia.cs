@@ -455,7 +455,7 @@ namespace NordaLia
             saveTrigDialog = new SaveFileDialog();
         }
         #region window load functions
-        private void Form1_Load(object sender, EventArgs e)
+        private void NordaLia_Load(object sender, EventArgs e)
         {
             Populate_BT_Max_Rate();
             Populate_USB_Com_Ports();
@@ -555,7 +555,7 @@ namespace NordaLia
         #endregion
 
         #region Resize Functions
-        private void Form1_Resize(object sender, EventArgs e)
+        private void NordaLia_Resize(object sender, EventArgs e)
         {
         }
         public Chart GetChartStreaming()
