@@ -1665,7 +1665,7 @@ namespace NordaLia
             Program.this_form.lblLockTime.Text = (panel.getLockTime() / double.Parse(Program.this_form.cmbbxDRateIndex.SelectedItem.ToString())).ToString();
             Program.this_form.lblRelayTime.Text = (panel.getRelayMaxCount() / double.Parse(Program.this_form.lblDispRate.Text)).ToString();
             Program.this_form.setGenPanelSettings(panel.getGenSettings());
-            Program.this_form.getRelaySettings(panel.getRelayMasks());
+            Program.this_form.setRelaySettings(panel.getRelayMasks());
             Program.this_form.setRField(Math.Round(panel.getR25I() + ((double)panel.getR25D()) / 10000, 4));
 
             Program.this_form.lblPanelBTRevNumber.Text = panel.getPanelBTRev().ToString();

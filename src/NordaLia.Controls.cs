@@ -735,7 +735,7 @@ namespace NordaLia
             ushort excStd;
             try
             {
-                var value = double.Parse(txtbxExtSTD.Text);
+                var value = double.Parse(txtbxExcSTD.Text);
                 if (value > 127.99804)
                 {
                     value = 127.99804;

@@ -169,7 +169,7 @@ namespace NordaLia
             this.txtbxPanelResistance = new System.Windows.Forms.TextBox();
             this.btnSetPanelResistance = new System.Windows.Forms.Button();
             this.label19 = new System.Windows.Forms.Label();
-            this.txtbxExtSTD = new System.Windows.Forms.TextBox();
+            this.txtbxExcSTD = new System.Windows.Forms.TextBox();
             this.btnExcSTD = new System.Windows.Forms.Button();
             this.lblexcStd = new System.Windows.Forms.Label();
             this.groupBox8 = new System.Windows.Forms.GroupBox();
@@ -230,7 +230,7 @@ namespace NordaLia
             this.cmbbxStreamingOptions = new System.Windows.Forms.ComboBox();
             this.groupBox6 = new System.Windows.Forms.GroupBox();
             this.radbtnStreamSingleY = new System.Windows.Forms.RadioButton();
-            this.redbtnStreamDoubleY = new System.Windows.Forms.RadioButton();
+            this.radbtnStreamDoubleY = new System.Windows.Forms.RadioButton();
             this.groupBox9 = new System.Windows.Forms.GroupBox();
             this.radbtnTrigFreerun = new System.Windows.Forms.RadioButton();
             this.radbtnTrigNormal = new System.Windows.Forms.RadioButton();
@@ -1249,7 +1249,7 @@ namespace NordaLia
             this.groupBox15.Controls.Add(this.txtbxPanelResistance);
             this.groupBox15.Controls.Add(this.btnSetPanelResistance);
             this.groupBox15.Controls.Add(this.label19);
-            this.groupBox15.Controls.Add(this.txtbxExtSTD);
+            this.groupBox15.Controls.Add(this.txtbxExcSTD);
             this.groupBox15.Controls.Add(this.btnExcSTD);
             this.groupBox15.Controls.Add(this.lblexcStd);
             this.groupBox15.Location = new System.Drawing.Point(332, 262);
@@ -1401,11 +1401,11 @@ namespace NordaLia
             this.label19.Name = "label19";
             this.label19.Text = "Excitation std.:";
             //
-            // txtbxExtSTD
+            // txtbxExcSTD
             //
-            this.txtbxExtSTD.Location = new System.Drawing.Point(165, 218);
-            this.txtbxExtSTD.Name = "txtbxExtSTD";
-            this.txtbxExtSTD.Size = new System.Drawing.Size(50, 20);
+            this.txtbxExcSTD.Location = new System.Drawing.Point(165, 218);
+            this.txtbxExcSTD.Name = "txtbxExcSTD";
+            this.txtbxExcSTD.Size = new System.Drawing.Size(50, 20);
             //
             // btnExcSTD
             //
@@ -1975,7 +1975,7 @@ namespace NordaLia
             // groupBox6
             //
             this.groupBox6.Controls.Add(this.radbtnStreamSingleY);
-            this.groupBox6.Controls.Add(this.redbtnStreamDoubleY);
+            this.groupBox6.Controls.Add(this.radbtnStreamDoubleY);
             this.groupBox6.Location = new System.Drawing.Point(742, 38);
             this.groupBox6.Name = "groupBox6";
             this.groupBox6.Size = new System.Drawing.Size(240, 46);
@@ -1990,12 +1990,12 @@ namespace NordaLia
             this.radbtnStreamSingleY.Text = "Single";
             this.radbtnStreamSingleY.CheckedChanged += new System.EventHandler(this.radbtnStreamSingleY_CheckedChanged);
             //
-            // redbtnStreamDoubleY
+            // radbtnStreamDoubleY
             //
-            this.redbtnStreamDoubleY.AutoSize = true;
-            this.redbtnStreamDoubleY.Location = new System.Drawing.Point(120, 19);
-            this.redbtnStreamDoubleY.Name = "redbtnStreamDoubleY";
-            this.redbtnStreamDoubleY.Text = "Dual";
+            this.radbtnStreamDoubleY.AutoSize = true;
+            this.radbtnStreamDoubleY.Location = new System.Drawing.Point(120, 19);
+            this.radbtnStreamDoubleY.Name = "radbtnStreamDoubleY";
+            this.radbtnStreamDoubleY.Text = "Dual";
             //
             // groupBox9
             //

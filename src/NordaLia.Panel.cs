@@ -211,7 +211,7 @@ namespace NordaLia
             Common.SendPacket(pak);
         }
 
-        public void getRelaySettings(byte[] data)
+        public void setRelaySettings(byte[] data)
         {
             if ((data[0] & 0x1) == 0x1)
                 checkboxRelay1FDR.Checked = true;
@@ -875,7 +875,7 @@ namespace NordaLia
             disableTextBox(txtbxNumRepeaters);
 
             disableButton(btnExcSTD);
-            disableTextBox(txtbxExtSTD);
+            disableTextBox(txtbxExcSTD);
             timer.Interval = 350;
         }
 
@@ -929,7 +929,7 @@ namespace NordaLia
             enableButton(btnPanelReset);
 
             enableButton(btnExcSTD);
-            enableTextBox(txtbxExtSTD);
+            enableTextBox(txtbxExcSTD);
         }
 
         public void disableRawDataPage()

@@ -264,7 +264,7 @@ namespace NordaLia
         public Label label28;
         private TabPage tabPageStreaming;
         public Chart chartStream2;
-        private RadioButton redbtnStreamDoubleY;
+        private RadioButton radbtnStreamDoubleY;
         private RadioButton radbtnStreamSingleY;
         private GroupBox groupBox9;
         public RadioButton radbtnTrigSingle;
@@ -441,7 +441,7 @@ namespace NordaLia
         public Label label6;
         private Button btnRebootSystem;
         public Button btnScrollToRecordedPage;
-        public TextBox txtbxExtSTD;
+        public TextBox txtbxExcSTD;
         private Button btnExcSTD;
         #endregion
 
@@ -482,7 +482,7 @@ namespace NordaLia
             trackbarMemUsage.Minimum = 0;
             trackbarMemUsage.Maximum = NUM_FLASH_PAGES;
 
-            Pupulate_Streaming_Samples();
+            Populate_Streaming_Samples();
 
             fillVIValues();
 
@@ -516,7 +516,7 @@ namespace NordaLia
                 cmbbxStreamingOptions.Items.Add(option);
         }
 
-        private void Pupulate_Streaming_Samples()
+        private void Populate_Streaming_Samples()
         {
             cmbbxStrSamples.Items.Add(100);
             cmbbxStrSamples.Items.Add(200);

@@ -207,9 +207,9 @@ namespace NordaLia
 
         public void RequestSync()
         {
-            clsPacket parsedPacket = new clsPacket(CMD.PC_REQ_SYNC);
-            parsedPacket.SetMicro(DEST_BIT.DEST_WL);
-            Common.SendPacket(parsedPacket);
+            clsPacket pak = new clsPacket(CMD.PC_REQ_SYNC);
+            pak.SetMicro(DEST_BIT.DEST_WL);
+            Common.SendPacket(pak);
         }
 
         public void RetryCurrentPage()

@@ -235,21 +235,21 @@ namespace NordaLia.Tests
         [Fact]
         public void ExcSTDShowsTheNewValueClipsAndRefuses()
         {
-            Type("txtbxExtSTD", "3.5");
+            Type("txtbxExcSTD", "3.5");
             Job("btnExcSTD", "lblexcStd");
             Assert.Equal("3.5", f.Text("lblexcStd"));
 
-            Type("txtbxExtSTD", "200");
+            Type("txtbxExcSTD", "200");
             f.Click("btnExcSTD");
             Assert.Contains("Max value for excStd is 127.99804", f.AnswerMessage());
             f.WaitFor(() => f.Get<Control>("lblexcStd").Text == (65534 / 512.0).ToString(), "the clipped value");
 
             int sent = Sent("PANEL_SET_WARNINGS");
-            Type("txtbxExtSTD", "lots");
+            Type("txtbxExcSTD", "lots");
             Assert.Contains("Invalid entry for excStd.", Refused("btnExcSTD"));
             Assert.Equal(sent, Sent("PANEL_SET_WARNINGS"));
 
-            Type("txtbxExtSTD", "2");
+            Type("txtbxExcSTD", "2");
             Job("btnExcSTD", "lblexcStd");
             Assert.Equal(Factory, Labels());
         }
