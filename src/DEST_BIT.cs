@@ -6,7 +6,6 @@ namespace NordaLia
         DEST_WL = 1,
         DEST_PC = 2,
         DEST_PANEL = 6,
-        DEST_FAST_PC = 18,
-        DEST_INBOUND_PANEL = 0x12
+        DEST_FAST_PC = 18
     };
 }

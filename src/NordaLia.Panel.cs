@@ -337,7 +337,7 @@ namespace NordaLia
             ushort intPart = 0;
 
             pakArray[0] = new clsPacket(CMD.PANEL_SET_R25);
-            pakArray[0].setLen(68);    // The number of data samples   
+            pakArray[0].SetLen(68);    // The number of data samples   
             pakArrayIndex = 0;
 
             double maxI = Common.panel.getIWarning();

@@ -373,7 +373,6 @@ namespace NordaLia
         public clsPacket(clsPacket pak) { sync = pak.sync; cmd = pak.cmd; len = pak.len; chksum = pak.chksum; data = pak.data; }
 
         public void SetMicro(DEST_BIT micro) { sync = (byte)micro; }
-        public void setLen(ushort l) { len = l; }
 
         void FillDefaults()
         {
@@ -605,7 +604,7 @@ namespace NordaLia
             {
             case USART_RX_STATE.USART_RX_IDLE:
                 len = 0; curr_pos = 0; chksum = 0;
-                if (ch == (byte)DEST_BIT.DEST_INBOUND_PANEL)
+                if (ch == (byte)DEST_BIT.DEST_FAST_PC)
                 {
                     sync = ch; state = USART_RX_STATE.USART_RX_CMD;
                 }

@@ -98,7 +98,7 @@ namespace NordaLia.Tests
             pak.ProcessStreamingData(stream);
             Assert.Equal(0x1234, pak.GetSeqNumPanel());
             var page = new clsPacket(CMD.SYNC_SEND_PAGE);   // a reply longer than the stream packet, read into the same packet
-            page.SetMicro(DEST_BIT.DEST_INBOUND_PANEL);
+            page.SetMicro(DEST_BIT.DEST_FAST_PC);
             page.SetLen(Common.PAGE_BYTES + 2);
             page.data[Common.PAGE_BYTES + 1] = 0x5A;
             foreach (byte b in page.GetU8Pak()) pak.RunPktRxStateMachine(b);

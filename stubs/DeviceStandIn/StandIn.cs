@@ -61,7 +61,7 @@ namespace DeviceStandIn
 
     partial class StandIn
     {
-        const byte REPLY_SYNC = (byte)DEST_BIT.DEST_INBOUND_PANEL;  // every reply starts with 0x12
+        const byte REPLY_SYNC = (byte)DEST_BIT.DEST_FAST_PC;  // every reply starts with 0x12
         const int MAX_CMD_LEN = clsPacket.USART_TX_DATA_BYTES;
 
         readonly Options o;
