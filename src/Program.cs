@@ -796,7 +796,8 @@ namespace NordaLia
         public byte[] GetU8Data()
         {
             byte[] data = new byte[20];
-            data[0] = Common.GET_MSB_16((ushort)((int)slip_time << 5 | (int)sync_speed)); data[1] = Common.GET_LSB_16((ushort)((int)slip_time << 5 | (int)sync_speed));
+            ushort slipTimeAndSpeed = (ushort)((int)slip_time << 5 | (int)sync_speed);
+            data[0] = Common.GET_MSB_16(slipTimeAndSpeed); data[1] = Common.GET_LSB_16(slipTimeAndSpeed);
             data[2] = Common.GET_MSB_16((ushort)Common.syncrite.flash.starts_first_page); data[3] = Common.GET_LSB_16((ushort)Common.syncrite.flash.starts_first_page);
             data[4] = Common.GET_MSB_16((ushort)Common.syncrite.flash.starts_last_page); data[5] = Common.GET_LSB_16((ushort)Common.syncrite.flash.starts_last_page);
             data[6] = Common.GET_MSB_16((ushort)Common.syncrite.flash.longs_first_page); data[7] = Common.GET_LSB_16((ushort)Common.syncrite.flash.longs_first_page);
