@@ -259,9 +259,9 @@ namespace NordaLia
                     txtbxLog.AppendText(err);
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                Program.this_form.LogError(e);
+                // the log box itself failed (e.g. the form is closing): logging this here again would only recurse
             }
 
         }
