@@ -209,7 +209,7 @@ namespace NordaLia
                         for (int ind_page = 0; ind_page < pages.Length; ind_page++)
                         {
                             range = Common.CSV_FILE_OFFSET_LONGS;
-                            for (int ind_pt = 0; ind_pt < Common.PTS_PER_AVG_PAGE; ind_pt++)
+                            for (int ind_pt = 0; ind_pt < Common.PTS_PER_AVG_PAGE && range < log.Count; ind_pt++)   // the last page may end early
                             {
                                 try
                                 {
@@ -219,6 +219,7 @@ namespace NordaLia
                                 catch (Exception ex)
                                 {
                                     LogError(ex);
+                                    log.RemoveAt(range);
                                 }
                             }
                         }
