@@ -55,9 +55,9 @@ namespace NordaLia
         private void GetDataSet(DATASET_TYPE type, int[] list)
         {
             flash_req.SetNextRequest(type, list);
-            for (int i = 0; i <= list.Length; i++)
+            for (int i = 0; i < list.Length; i++)
             {
-                pages[i] = new clsFlashPage(type);
+                pages[list[i]] = new clsFlashPage(type);
             }
             GC.Collect();
             int page = flash_req.GetNextPageNum();
