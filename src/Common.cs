@@ -1041,7 +1041,7 @@ namespace NordaLia
                             zeroRate = false;
                             syncrite.config.SetSampRate((enumSamplingRate)(pak.data[1]));
                             if (syncrite.config.ReturnSamplingRate() == enumSamplingRate.RATE_STOPPED)
-                                zeroRate = false;
+                                zeroRate = true;
                             displayDeviceWLRate();
                             if (pending_cmd == CMD.PANEL_GET_SR_DATA)
                             {
@@ -1366,7 +1366,7 @@ namespace NordaLia
                    
                     syncrite.config.SetSampRate((enumSamplingRate)(pak.data[1]));
                     if (syncrite.config.ReturnSamplingRate() == enumSamplingRate.RATE_STOPPED)
-                        zeroRate = false;
+                        zeroRate = true;
                     displayDeviceWLRate();
                     
                     break;
