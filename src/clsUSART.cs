@@ -144,6 +144,7 @@ namespace NordaLia
                 {
                     System.Windows.Forms.MessageBox.Show("Port not communicating", "Failed to Send Packet");
                     Program.this_form.LogError(e);
+                    return;   // nothing was sent: no erase to wait for
                 }
 
                 if (pkt.GetCmd() == CMD.PC_ERASE_FLASH)
