@@ -374,6 +374,12 @@ namespace NordaLia
         {
             trig.SetTrigSource((TRIG_SOURCE)cmbbxTrigSource.SelectedIndex);
 
+            int offset;
+            if (!int.TryParse(txtbxTrigOffset.Text, out offset))
+            {
+                LogError(txtbxTrigOffset.Text + " is not a valid value.");
+                txtbxTrigOffset.Text = trig.GetTrigOffset().ToString();
+            }
             if (int.Parse(txtbxTrigOffset.Text) > (int)cmbbxStrSamples.SelectedItem - 50)
                 txtbxTrigOffset.Text = ((int)cmbbxStrSamples.SelectedItem - 50).ToString();
             if (int.Parse(txtbxTrigOffset.Text) < 0)
