@@ -621,12 +621,19 @@ namespace NordaLia
                     break;
                 }
             }
-            startsToSave = int.Parse(txtbxStartsPages.Text) / int.Parse(cmbbxStarts.SelectedItem.ToString());
-            avgsExtractTime = ((double)i * 15 / 60) * Common.PTS_PER_AVG_PAGE / 60.0;
+            try
+            {
+                startsToSave = int.Parse(txtbxStartsPages.Text) / int.Parse(cmbbxStarts.SelectedItem.ToString());
+                avgsExtractTime = ((double)i * 15 / 60) * Common.PTS_PER_AVG_PAGE / 60.0;
 
-            lblEstAvgSaveTime.Text = avgsExtractTime.ToString("F2");
-            lblEstAvgOverwriteTime.Text = (((int.Parse(txtbxLongPages.Text) * avgsExtractTime) / 60.0)).ToString("F2");
-            lblEstStartsTime.Text = Common.CalcStartTime(rate, startsToSave).ToString("F2") + " seconds";
+                lblEstAvgSaveTime.Text = avgsExtractTime.ToString("F2");
+                lblEstAvgOverwriteTime.Text = (((int.Parse(txtbxLongPages.Text) * avgsExtractTime) / 60.0)).ToString("F2");
+                lblEstStartsTime.Text = Common.CalcStartTime(rate, startsToSave).ToString("F2") + " seconds";
+            }
+            catch (Exception err)
+            {
+                LogError(err);
+            }
         }
         /// <summary>
         /// Called when clear status button is clicked
