@@ -721,7 +721,7 @@ namespace NordaLia
 
                 if (result == DialogResult.OK && saveFileDialog.FileName != null)
                 {
-                    StreamWriter sw = new StreamWriter(saveFileDialog.FileName);
+                    using StreamWriter sw = new StreamWriter(saveFileDialog.FileName);   // closed even when building the data fails
 
                     avg_data = DATASET_TYPE.AVERAGE.ToString() + ", ,VM,VO,IM,IO,IMax\r\nAvg. Data Time Period: " + (Common.syncrite.config.ReturnSecsPerLong() * Common.LONG_TIMEBASE).ToString(Common.CultureFormat) +
                                                                         ",Rfield @ 25C: " + RField.ToString(Common.CultureFormat) +
@@ -761,7 +761,7 @@ namespace NordaLia
 
                 if (result == DialogResult.OK && saveFileDialog.FileName != null)
                 {
-                    StreamWriter sw = new StreamWriter(saveFileDialog.FileName);
+                    using StreamWriter sw = new StreamWriter(saveFileDialog.FileName);   // closed even when building the data fails
                     sw.WriteLine(Common.syncrite.flash.ReturnStartDataString(section));
                     sw.Close();
                 }
