@@ -176,8 +176,9 @@ namespace NordaLia
 
             try
             {
+                string written = ((FileStream)trig_writer.BaseStream).Name;   // trig_file_num already names the next file
                 trig_writer.Close();
-                LogInfo("Streaming file saved: " + baseName + trig_file_num.ToString("D4") + ".csv");
+                LogInfo("Streaming file saved: " + written);
             }
             catch (Exception e)
             {
