@@ -606,8 +606,8 @@ namespace NordaLia
             //differnt from the Start API page labels
             foreach (ChartArea area in chart.ChartAreas)
             {
-                area.AxisX.LabelStyle.Format = "MM/dd hh:mm:ss";
-                area.AxisX2.LabelStyle.Format = "MM/dd hh:mm:ss";
+                area.AxisX.LabelStyle.Format = "MM/dd HH:mm:ss";
+                area.AxisX2.LabelStyle.Format = "MM/dd HH:mm:ss";
             }
 
             foreach (int i in list)
@@ -634,8 +634,8 @@ namespace NordaLia
             //differnt from the Start API page labels
             foreach (ChartArea area in chart.ChartAreas)
             {
-                area.AxisX.LabelStyle.Format = "MM/dd hh:mm:ss";
-                area.AxisX2.LabelStyle.Format = "MM/dd hh:mm:ss";
+                area.AxisX.LabelStyle.Format = "MM/dd HH:mm:ss";
+                area.AxisX2.LabelStyle.Format = "MM/dd HH:mm:ss";
             }
 
             for (int i = first; i <= last; i++)
