@@ -374,8 +374,7 @@ namespace NordaLia
         {
             trig.SetTrigSource((TRIG_SOURCE)cmbbxTrigSource.SelectedIndex);
 
-            int offset;
-            if (!int.TryParse(txtbxTrigOffset.Text, out offset))
+            if (!int.TryParse(txtbxTrigOffset.Text, out _))
             {
                 LogError(txtbxTrigOffset.Text + " is not a valid value.");
                 txtbxTrigOffset.Text = trig.GetTrigOffset().ToString();
